@@ -1,0 +1,6 @@
+using Matrix.Api;
+using UnityEngine;
+
+namespace DordeZo.Model
+{
+}

@@ -1,0 +1,9 @@
+using Assets.Scripts.Model;
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it adds no behavior.
+/// </summary>
+public class UIThread
+{    
+}
