@@ -14,6 +14,9 @@ public class ARManager : MonoBehaviour
 {
     public static ARManager Instance { get; private set;}
 
+    // 目标在视野内 / 目标丢失
+    public enum TrackState { InView, InLoss }
+
     // ARManager
     private ARType mRunningARType = ARType.None;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using Matrix.Api.Video;
 
 public class ARUIVideoPanel : MonoBehaviour
 {

@@ -1,5 +1,3 @@
-using Assets.Scripts.Service;
-using Assets.Scripts.Service.Common;
 using DordeZo.Services;
 using System.Collections.Generic;
 

@@ -47,7 +47,7 @@ public class AnimationCtrlComponent : MonoBehaviour {
 		btnPlay = imgPlay.GetComponentInChildren<Button>();
 		btnPause = imgPause.GetComponentInChildren<Button>();
 		txtFast.font = FontService.Default.GetFont(
-			"Montserrat");
+			"Montserrat", null);
 
 		btnPlay.onClick.AddListener(this.onPlay);
 		btnPause.onClick.AddListener(this.onPause);

@@ -32,7 +32,8 @@ internal class ArDisplayObjectData
         Mini,
         Regular,
         EnvAR,
-        ActivityPoster
+        ActivityPoster,
+        FromProduct
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
 using DordeZo.Model;
-using DordeZo.Model.LocationView;
+using static DordeZo.Model.LocationView;
 using DordeZo.Services;
 
 using UnityEngine;

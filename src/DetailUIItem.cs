@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using DordeZo.Model;
-using DordeZo.Model.LocationView;
+using static DordeZo.Model.LocationView;
 using DordeZo.Services;
 
 using UnityEngine;

@@ -9,5 +9,6 @@ public enum GameState
     Inited,
     Playing,
     Paused,
-    Finished
+    Finished,
+    Unknown
 }

@@ -175,6 +175,14 @@ public class LocationManager : MonoBehaviour
         LocationContainer.SetActive(true);
     }
 
+    /// <summary>
+    /// Wraps a UI callback so an exception it throws is logged instead of escaping the event.
+    /// </summary>
+    public static UnityEngine.Events.UnityAction SafeActionWrap(Action action)
+    {
+        return () => { try { action(); } catch (Exception e) { Debug.LogError(e); } };
+    }
+
     public static Vector3 CameraCenterPos(Camera camera)
     {
         var c = camera;
@@ -452,7 +460,8 @@ public class LocationManager : MonoBehaviour
         Terrain,
         Spacecraft,
         Animation,
-        Model
+        Model,
+        None
     }
 
     public LocationType CurrentShowType { get; private set; }

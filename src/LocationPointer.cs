@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using DordeZo.Utils;
 
 public class LocationPointer : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using TTGame.ThirdParty.XLua;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DordeZo.Lib;
 using DordeZo.Model;
 using DordeZo.Services;
 using DordeZo;
-using Unreal.Quantum;
 using DG.Tweening;
 using Quantum;
 

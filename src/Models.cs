@@ -36,10 +36,13 @@ public enum CellType{
 	PAPER,
 	PLANET,
 	ENVAR,
+	IMAGE,
+	VIRTUAL,
 }
 
 public enum AnchorFinderStatus
 {
     Finding,
-    Found
+    Found,
+    NotReady
 }

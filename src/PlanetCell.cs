@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using DordeZo;
 using DordeZo.Model;
 using DordeZo.Services;
 

@@ -1,4 +1,3 @@
-using DordeZo.Attr;
 using DordeZo.Model;
 using DordeZo.Services;
 using System;
@@ -24,6 +23,8 @@ public class ScanViewController
         Scanning,
         Showing,
         Background,
+        Idle,
+        NotFind,
     }
 
     public string _scanTarget = string.Empty;
@@ -138,26 +139,26 @@ public class ScanViewController
             case ArDisplayObjectData.ObjectType.Card:
             case ArDisplayObjectData.ObjectType.Mini:
             case ArDisplayObjectData.ObjectType.Regular:
-                yield return ARManager.Instance.StartAR(DordeZo.Attr.ARType.Vuforia);
+                yield return ARManager.Instance.StartAR(ARType.Vuforia);
                 ARManager.Instance.UpdateCardMarkerById(planet.Id, arData.marker);
                 break;
             case ArDisplayObjectData.ObjectType.ActivityPoster:
-                yield return ARManager.Instance.StartAR(DordeZo.Attr.ARType.Vuforia);
+                yield return ARManager.Instance.StartAR(ARType.Vuforia);
                 // The poster marker is prefixed with today's planet. For example, "p1" and "m"
                 // give "p1_m".
                 ARManager.Instance.UpdateCardMarkerById(planet.Id,  $"{ActivityPosterService.Default.TodayPlanet}_{arData.marker}");
                 break;
             case ArDisplayObjectData.ObjectType.Model:
-                yield return ARManager.Instance.StartAR(DordeZo.Attr.ARType.Vuforia);
+                yield return ARManager.Instance.StartAR(ARType.Vuforia);
                 ARManager.Instance.UpdateModelMarkerById(planet.Id, arData.marker);
                 break;
             case ArDisplayObjectData.ObjectType.Image:
-                yield return ARManager.Instance.StartAR(DordeZo.Attr.ARType.Vuforia);
+                yield return ARManager.Instance.StartAR(ARType.Vuforia);
                 ARManager.Instance.UpdateMarker(arData.marker);
                 SelectRecordService.Default.SaveSelectImage(planet.Id);
                 break;
             case ArDisplayObjectData.ObjectType.EnvAR:
-                yield return ARManager.Instance.StartAR(DordeZo.Attr.ARType.EnvAR);
+                yield return ARManager.Instance.StartAR(ARType.EnvAR);
                 break;
         }
 

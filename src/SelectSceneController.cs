@@ -4,7 +4,6 @@ using System;
 using HedgehogTeam.EasyTouch;
 using DordeZo.Services;
 using DordeZo;
-using DordeZo.UIPage;
 using DordeZo.Model;
 
 public class SelectSceneController : MonoBehaviour

@@ -21,7 +21,10 @@ public class TrackingResultInfo
         TOS_Lost = 3,
 
         // 环境AR追踪
-        TOS_EnvAR = 4
+        TOS_EnvAR = 4,
+
+        // 实体目标的旧名(物体识别)
+        TOS_Marker = TOS_Model
     };
 
     // 是否是实体目标

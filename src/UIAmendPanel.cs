@@ -4,7 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using DordeZo;
 using DordeZo.Model;
-using DordeZo.Repositories;
 using DordeZo.Services;
 using UnityEngine;
 using UnityEngine.UI;

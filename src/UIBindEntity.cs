@@ -1,9 +1,6 @@
 using DordeZo;
-using DordeZo.Models;
-using DordeZo.Repositories;
 using DordeZo.Services;
 using DG.Tweening;
-using GameMessageService = DordeZo.Services.GameMessageService;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

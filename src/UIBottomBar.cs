@@ -1,7 +1,6 @@
 using System;
 
 using DordeZo;
-using DordeZo.Repositories;
 using DordeZo.Services;
 
 using UnityEngine;

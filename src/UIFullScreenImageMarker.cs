@@ -1,7 +1,6 @@
 using DG.Tweening;
 using DordeZo;
 using DordeZo.Model;
-using DordeZo.Repositories;
 using DordeZo.Services;
 using System;
 using UnityEngine;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using DordeZo;
 using DordeZo.Model;
 using DordeZo.Model.Game;
-using DordeZo.Repositories;
 using DordeZo.Services;
 using UnityEngine;
 using UnityEngine.UI;

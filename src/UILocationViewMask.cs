@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.Structure;
 using UnityEngine.UI;
 using System;
 

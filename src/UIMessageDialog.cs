@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.Structure;
 
 /// <summary>
 /// Popup dialog page whose static IsShowing flag tracks whether a dialog is on screen.

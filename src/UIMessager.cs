@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Framework.Structure;
 using System;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Framework.Structure;
 using DordeZo;
 using DordeZo.Model;
 using DordeZo.Services;

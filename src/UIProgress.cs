@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Framework.Structure;
 using UnityEngine.UI;
 using System;
 

@@ -1,17 +1,14 @@
 using UnityEngine;
 using System.Collections;
-using Framework.Structure;
 using ZXing;
 using ZXing.QrCode;
 using System.Collections.Generic;
 using System;
-using Request;
 using DordeZo;
 using DordeZo.Model;
 using DordeZo.Services;
 using System.Text.RegularExpressions;
 using UniRx;
-using Framework.Structure.Tool;
 
 /// <summary>
 /// QR scanner page: reads an id from a scanned code, binds that product to the user's account, then

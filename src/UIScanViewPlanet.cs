@@ -1,9 +1,7 @@
 using DG.Tweening;
 using Mapbox.Unity.Location;
-using DordeZo.Kernel;
 using DordeZo.Model;
 using DordeZo.Services;
-using DordeZo.Toolkit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using UnityEngine.SocialPlatforms;
 using System;
+using Range = UnityEngine.SocialPlatforms.Range;
 
 namespace Quantum
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Ionic.Zip;
-using KeyboardEvent;
 using Matrix.Api;
 using Newtonsoft.Json;
 using DordeZo.Model;

@@ -40,11 +40,13 @@ namespace DordeZo.Services
             string log = "Error:" + message;
             if (ex != null)
                 log += "\n" + ex.Message + "\n" + ex.StackTrace + "\n";
+            pushLog(ex != null ? log : log + "\n");
         }
 
         public void LogMessage(string message)
         {
             string log = "Log:" + message + "\n";
+            pushLog(log);
         }
 
         private string logFolderPath()

@@ -45,7 +45,7 @@ namespace DordeZo.Services
                     Application.OpenURL(installUrl);
                 };
                 var okTitle = TextService.TxtById(72);
-                MessageService2.Confirm(title, info, okAction, okTitle: okTitle);
+                MessageService2.Confirm(title, info, okAction, ok: okTitle);
             }
             else
             {

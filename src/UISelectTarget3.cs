@@ -1,0 +1,152 @@
+using System.Collections;
+using DordeZo;
+using DordeZo.Model;
+using DordeZo.Services;
+using UnityEngine;
+
+/// <summary>
+/// Home page: the user's globes and cards in a swipe list (SelectTargetTableViewController on the
+/// view), over the bottom bar that leads to the shop and the settings. A row opens the scan of its
+/// entity, the "new" row opens the QR scan to bind a product, and a row's delete item unbinds it.
+/// </summary>
+public class UISelectTarget3 : TTUIPage
+{
+    /// <summary>
+    /// The page last made; the list reaches the page's steps through it.
+    /// </summary>
+    public static UISelectTarget3 Default { get; private set; }
+
+    private UnityEngine.Object[] lastSceneObjs;
+
+    public UISelectTarget3() : base(UIType.Normal, UIMode.HideOther, UICollider.Normal, UIFillMode.TopAndBottom)
+    {
+        uiPath = "ui3/UISelectTarget3";
+        Default = this;
+    }
+
+    public override void Awake(GameObject go)
+    {
+    }
+
+    public override void Refresh()
+    {
+    }
+
+    /// <summary>
+    /// Showing the home page clears the marker data sets of the last scan, closes the toolbar of
+    /// the page before and shows the bottom bar.
+    /// </summary>
+    public override void Active()
+    {
+        base.Active();
+        UmengBridge.BeginPageView("UISelectTarget3");
+        if (ARManager.Instance != null)
+        {
+            ARManager.Instance.DestroyAllMarkerDataSet();
+        }
+        ToolbarService.Close();
+        ShowPage<UIBottomBar>();
+    }
+
+    public override void WillHide()
+    {
+        base.WillHide();
+        UmengBridge.EndPageView("UISelectTarget3");
+    }
+
+    /// <summary>
+    /// Binding needs a signed-in app; without a token only an error is shown.
+    /// </summary>
+    public void gotoQRCodeView()
+    {
+        if (OpenIdService.Default.TokenState != ServiceState.Succeed)
+        {
+            MessageService2.Error(TextService.TxtById(67), TextService.TxtById(69));
+            return;
+        }
+
+        UITransitionMask.Transition(() =>
+        {
+            ScanViewController.Default.ShowScanQRCodeView();
+        });
+    }
+
+    public void gotoNext(PlanetEntity planet)
+    {
+        StartCoroutine(gotoNextAsync(planet));
+    }
+
+    /// <summary>
+    /// Makes the entity the current one, opens the camera and activates the scene objects of its
+    /// bundle, then changes to its scan view behind the transition mask.
+    /// </summary>
+    private IEnumerator gotoNextAsync(PlanetEntity planet)
+    {
+        if (planet == null)
+        {
+            yield break;
+        }
+        EntityService.Default.SetCurrentEntity(planet);
+        FactoryService.Default.Current = planet;
+        yield return CameraManager.Instance.OpenCameraDevice();
+
+        var data = ArDisplayObjectService.GetDataByKey(planet.PlanetKey);
+        UnityEngine.Object[] objs;
+        if (AssetsLoadManager2.Default.TryGetAsset(planet.Id, data.scene_bundle, out objs))
+        {
+            // Scene objects are swapped only when the bundle changed: the previous set is
+            // deactivated, and only objects carrying an ARSceneComponentBase are activated.
+            if (lastSceneObjs != objs)
+            {
+                for (int i = 0; lastSceneObjs != null && i < lastSceneObjs.Length; ++i)
+                {
+                    (lastSceneObjs[i] as GameObject).SetActive(false);
+                }
+                for (int i = 0; i < objs.Length; ++i)
+                {
+                    var obj = objs[i] as GameObject;
+                    if (obj.GetComponent<ARSceneComponentBase>() != null)
+                    {
+                        obj.SetActive(true);
+                    }
+                }
+                lastSceneObjs = objs;
+            }
+        }
+        else
+        {
+            Debug.LogError("Error: Have no scene bundle asset ...");
+        }
+        UITransitionMask.Transition(() =>
+        {
+            ScanViewController.Default.ShowScanStarView(planet, false);
+        });
+    }
+
+    /// <summary>
+    /// Asks first; on yes the product is unbound from this device and its local data deleted.
+    /// </summary>
+    public void unbind(PlanetEntity planet)
+    {
+        MessageService2.Confirm(TextService.TxtById(60), string.Empty, () =>
+        {
+            StartCoroutine(unbindAsync(planet));
+        });
+    }
+
+    /// <summary>
+    /// The progress page is up while the server unbinds; the local data is deleted only after the
+    /// unbind succeeded (the service logs a failure). The list reloads when the service has
+    /// fetched the products again.
+    /// </summary>
+    private IEnumerator unbindAsync(PlanetEntity planet)
+    {
+        TTUIPage.ShowPage<UIProgress>();
+        yield return PlanetService.Default.UnCombine(planet.Id);
+        if (PlanetService.Default.UnCombineState == ServiceState.Succeed)
+        {
+            yield return EntityService.Default.DeletaEntity(planet);
+        }
+        TTUIPage.ClosePage<UIProgress>();
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Handheld, FullScreenMovieControlMode, FullScreenMovieScalingMode (Unity
+// engine). There is no movie player or vibrator: PlayFullScreenMovie prints
+// "[Handheld.PlayFullScreenMovie] <path>" to the console and returns at once; Vibrate prints too.
+using System;
+
+namespace UnityEngine
+{
+    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+    public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
+        {
+            Console.WriteLine("[Handheld.PlayFullScreenMovie] " + path);
+            return true;
+        }
+
+        public static void Vibrate()
+        {
+            Console.WriteLine("[Handheld.Vibrate]");
+        }
+    }
+}
