@@ -22,6 +22,8 @@ public class FactoryMain : MonoBehaviour
 
     IEnumerator GotoSelectMarkerPage()
     {
+        // The dialogs' default button texts (ok, cancel) come from the text table.
+        yield return DordeZo.TableService.LoadAllTables();
         // Waits for the factory token; the log line below reads FactoryTokens.Value, so the page
         // opens only after that read succeeds.
         yield return FactoryOpenIdService.Default.GetFactoryToken();

@@ -36,8 +36,8 @@ public enum CellType{
 	PAPER,
 	PLANET,
 	ENVAR,
-	IMAGE,
-	VIRTUAL,
+	IMAGE = PAPER,
+	VIRTUAL = ENVAR,
 }
 
 public enum AnchorFinderStatus

@@ -16,7 +16,6 @@ public class UISelectTarget3 : TTUIPage
     /// </summary>
     public static UISelectTarget3 Default { get; private set; }
 
-    private UnityEngine.Object[] lastSceneObjs;
 
     public UISelectTarget3() : base(UIType.Normal, UIMode.HideOther, UICollider.Normal, UIFillMode.TopAndBottom)
     {
@@ -77,8 +76,8 @@ public class UISelectTarget3 : TTUIPage
     }
 
     /// <summary>
-    /// Makes the entity the current one, opens the camera and activates the scene objects of its
-    /// bundle, then changes to its scan view behind the transition mask.
+    /// Opens the camera, then ProductListHelper.GoToScan makes the entity the current one, loads
+    /// the scene objects of its bundle and changes to its scan view behind the transition mask.
     /// </summary>
     private IEnumerator gotoNextAsync(PlanetEntity planet)
     {
@@ -86,41 +85,8 @@ public class UISelectTarget3 : TTUIPage
         {
             yield break;
         }
-        EntityService.Default.SetCurrentEntity(planet);
-        FactoryService.Default.Current = planet;
         yield return CameraManager.Instance.OpenCameraDevice();
-
-        var data = ArDisplayObjectService.GetDataByKey(planet.PlanetKey);
-        UnityEngine.Object[] objs;
-        if (AssetsLoadManager2.Default.TryGetAsset(planet.Id, data.scene_bundle, out objs))
-        {
-            // Scene objects are swapped only when the bundle changed: the previous set is
-            // deactivated, and only objects carrying an ARSceneComponentBase are activated.
-            if (lastSceneObjs != objs)
-            {
-                for (int i = 0; lastSceneObjs != null && i < lastSceneObjs.Length; ++i)
-                {
-                    (lastSceneObjs[i] as GameObject).SetActive(false);
-                }
-                for (int i = 0; i < objs.Length; ++i)
-                {
-                    var obj = objs[i] as GameObject;
-                    if (obj.GetComponent<ARSceneComponentBase>() != null)
-                    {
-                        obj.SetActive(true);
-                    }
-                }
-                lastSceneObjs = objs;
-            }
-        }
-        else
-        {
-            Debug.LogError("Error: Have no scene bundle asset ...");
-        }
-        UITransitionMask.Transition(() =>
-        {
-            ScanViewController.Default.ShowScanStarView(planet, false);
-        });
+        yield return ProductListHelper.GoToScan(planet);
     }
 
     /// <summary>

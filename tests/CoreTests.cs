@@ -1,7 +1,5 @@
-using System.Collections;
 using DordeZo;
 using DordeZo.Services;
-using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -10,17 +8,11 @@ namespace Tests
     /// <summary>The first jobs on the engine core: tables from StreamingAssets, storage in the persistent path.</summary>
     public class CoreTests : EngineTest
     {
-        class Runner : MonoBehaviour { }
-
         [Fact]
         public void LoadAllTablesReadsEveryTableFromStreamingAssets()
         {
             Engine.StreamingAssetsPath = Data("StreamingAssets");
-            var runner = new GameObject("runner").AddComponent<Runner>();
-            bool done = false;
-            runner.StartCoroutine(Wrap(TableService.LoadAllTables(), () => done = true));
-
-            RunUntil(() => done);
+            Run(TableService.LoadAllTables());
             Assert.Equal(0, TableService.WaitLoadTableCounter);
             Assert.Equal("Moon", TextService.TxtById(1));
             var moon = ArDisplayObjectService.GetDataByKey("moon");
@@ -43,12 +35,6 @@ namespace Tests
             Assert.Empty(storage.GetFile("cache/missing.bin"));
             storage.DeleteData("MediaHost");
             Assert.Null(storage.MediaHost);
-        }
-
-        static IEnumerator Wrap(IEnumerator inner, System.Action then)
-        {
-            yield return inner;
-            then();
         }
     }
 }

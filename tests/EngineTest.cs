@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -23,6 +25,8 @@ namespace Tests
             Engine.PersistentDataPath = Persistent;
             Engine.DataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
             Engine.StreamingAssetsPath = null;
+            // The app's storage reads the persistent path once, as on a phone where it never changes.
+            DordeZo.Services.StorageService.Default.RootFolder = Persistent + "/";
         }
 
         /// <summary>Test data folder copied beside the test binary.</summary>
@@ -37,10 +41,49 @@ namespace Tests
             Assert.True(Engine.RunUntil(condition, seconds), "condition not reached in " + seconds + " s");
         }
 
+        /// <summary>Runs a coroutine on the frame loop until it ends, failing after the real-time limit.</summary>
+        protected static void Run(IEnumerator routine, double seconds = 10)
+        {
+            bool done = false;
+            new GameObject("runner").AddComponent<Runner>().StartCoroutine(Then(routine, () => done = true));
+            RunUntil(() => done, seconds);
+        }
+
+        static IEnumerator Then(IEnumerator routine, Action then)
+        {
+            yield return routine;
+            then();
+        }
+
+        class Runner : MonoBehaviour { }
+
         public virtual void Dispose()
         {
             Engine.Reset();
             try { Directory.Delete(Persistent, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
+
+    /// <summary>
+    /// The server stand-in, started in-process once for the "Server" collection on the address that
+    /// the shipped Settings.json gives, and stopped after its last test.
+    /// </summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        readonly Microsoft.AspNetCore.Builder.WebApplication m_App;
+
+        public ServerFixture()
+        {
+            Engine.DataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
+            m_App = DordeZo.Server.ServerHost.Start(DordeZo.Settings.Default.DordeZoHost);
+        }
+
+        public void Dispose()
+        {
+            m_App.StopAsync().GetAwaiter().GetResult();
+        }
+    }
+
+    [CollectionDefinition("Server")]
+    public class ServerCollection : ICollectionFixture<ServerFixture> { }
 }

@@ -62,6 +62,10 @@ namespace DordeZo.Services
             // Local marker files are deleted before the entity becomes current, which makes the
             // marker download again.
             yield return EntityService.Default.DeletaEntity(entity);
+
+            // The marker comes from the entity's attachment: download the zip, unpack it beside it.
+            yield return EntityService.Default.GetEntityAttachment(entity);
+            Zip.UnZip(EntityService.Default.MarkerZipPath(entity.Id), EntityService.Default.MarkerFolderPath(entity.Id));
             
             mCurrent = entity;
 

@@ -218,18 +218,20 @@ namespace HedgehogTeam.EasyTouch
             var g = f.g;
             g.actionTime = Time.time - f.startTime;
             g.deltaPosition = Vector2.zero;
+            // A tap is told before the touch ends, so a handler of the tap still sees the state
+            // that the touch's end is about to change (an open row closes on touch up).
+            if (!f.moved && g.actionTime <= MaxTapTime)
+            {
+                bool doubleTap = Time.time - lastTapTime <= DoubleTapTime;
+                lastTapTime = doubleTap ? -10f : Time.time;
+                Raise(doubleTap ? EvtType.On_DoubleTap : EvtType.On_SimpleTap, g);
+            }
             Raise(EvtType.On_TouchUp, g);
             if (f.moved)
             {
                 SetSwipe(g, g.position - g.startPosition);
                 g.swipeVector = g.position - g.startPosition;
                 RaiseMove(EvtType.On_DragEnd, EvtType.On_SwipeEnd, g);
-            }
-            else if (g.actionTime <= MaxTapTime)
-            {
-                bool doubleTap = Time.time - lastTapTime <= DoubleTapTime;
-                lastTapTime = doubleTap ? -10f : Time.time;
-                Raise(doubleTap ? EvtType.On_DoubleTap : EvtType.On_SimpleTap, g);
             }
         }
 
