@@ -52,18 +52,7 @@ public static class AppScene
         soundManager.MainBackgroundMusic = AudioClip.Create("MainBackgroundMusic", 44100, 1, 44100, false);
         sound.SetActive(true);
 
-        GameObject ar = Inactive("ARManager");
-        GameObject dataSets = Inactive("ObjectMarkerDataSetLoader");
-        dataSets.AddComponent<ObjectMarkerDataSetLoader>().ARManagerObj = ar;
-        GameObject envAr = Inactive("EnvARManager");
-        EnvARManager env = envAr.AddComponent<EnvARManager>();
-        env.Camera = camera;
-        ARManager arManager = ar.AddComponent<ARManager>();
-        arManager.ObjectMarkerDatasetLoaderObj = dataSets;
-        arManager.EnvARManager = envAr;
-        ar.SetActive(true);
-        dataSets.SetActive(true);
-        envAr.SetActive(true);
+        AddARManager(camera);
 
         root.AddComponent<LogManager>();
         root.AddComponent<ServiceManager>();
@@ -71,14 +60,30 @@ public static class AppScene
         return root;
     }
 
-    static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    /// <summary>ARManager with its dataset loader and EnvARManager, linked before their Awake reads them.</summary>
+    internal static void AddARManager(GameObject camera)
+    {
+        GameObject ar = Inactive("ARManager");
+        GameObject dataSets = Inactive("ObjectMarkerDataSetLoader");
+        dataSets.AddComponent<ObjectMarkerDataSetLoader>().ARManagerObj = ar;
+        GameObject envAr = Inactive("EnvARManager");
+        envAr.AddComponent<EnvARManager>().Camera = camera;
+        ARManager arManager = ar.AddComponent<ARManager>();
+        arManager.ObjectMarkerDatasetLoaderObj = dataSets;
+        arManager.EnvARManager = envAr;
+        ar.SetActive(true);
+        dataSets.SetActive(true);
+        envAr.SetActive(true);
+    }
+
+    internal static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
         GameObject go = new GameObject(name, components);
         go.transform.SetParent(parent.transform, false);
         return go;
     }
 
-    static GameObject Inactive(string name)
+    internal static GameObject Inactive(string name)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);

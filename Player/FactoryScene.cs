@@ -15,50 +15,25 @@ public static class FactoryScene
         camera.tag = "MainCamera";
         new GameObject("UICamera", typeof(Camera));
 
-        // ARManager reads its dataset loader and EnvARManager in Awake, so the links go in first.
-        GameObject ar = Inactive("ARManager");
-        GameObject dataSets = Inactive("ObjectMarkerDataSetLoader");
-        dataSets.AddComponent<ObjectMarkerDataSetLoader>().ARManagerObj = ar;
-        GameObject envAr = Inactive("EnvARManager");
-        envAr.AddComponent<EnvARManager>().Camera = camera;
-        ARManager arManager = ar.AddComponent<ARManager>();
-        arManager.ObjectMarkerDatasetLoaderObj = dataSets;
-        arManager.EnvARManager = envAr;
-        ar.SetActive(true);
-        dataSets.SetActive(true);
-        envAr.SetActive(true);
+        AppScene.AddARManager(camera);
 
         // The moon: PlanetTarget/Moon_basic holds points_manager/Moon_basic_debug and its two marked
         // points, which StartDebugBall looks up and the rotations turn about.
         GameObject target = new GameObject("PlanetTarget");
-        GameObject moon = Child("Moon_basic", target);
-        GameObject debug = Child("Moon_basic_debug", Child("points_manager", moon), typeof(MeshRenderer));
-        Child("gebaini_location", debug).transform.localPosition = new Vector3(0, 1, 0);
-        Child("digukeng_location", debug).transform.localPosition = new Vector3(1, 0, 0);
-        GameObject planets = Inactive("PlanetManager");
+        GameObject moon = AppScene.Child(target, "Moon_basic");
+        GameObject debug = AppScene.Child(AppScene.Child(moon, "points_manager"), "Moon_basic_debug", typeof(MeshRenderer));
+        AppScene.Child(debug, "gebaini_location").transform.localPosition = new Vector3(0, 1, 0);
+        AppScene.Child(debug, "digukeng_location").transform.localPosition = new Vector3(1, 0, 0);
+        GameObject planets = AppScene.Inactive("PlanetManager");
         PlanetManager planetManager = planets.AddComponent<PlanetManager>();
         planetManager.PlanetTarget = target;
         planetManager.PlanetGameObject = moon;
-        planetManager.PlanetGameObjectIMG = Child("Moon_basic_img", target, typeof(MeshRenderer), typeof(Animator));
-        planetManager.PlanetGameObjectAR = Child("Moon_basic_objectar", target, typeof(MeshRenderer), typeof(Animator));
+        planetManager.PlanetGameObjectIMG = AppScene.Child(target, "Moon_basic_img", typeof(MeshRenderer), typeof(Animator));
+        planetManager.PlanetGameObjectAR = AppScene.Child(target, "Moon_basic_objectar", typeof(MeshRenderer), typeof(Animator));
         planets.SetActive(true);
 
         // FactoryMain.Awake turns the debug ball on through PlanetManager.Default, so it comes last.
         root.AddComponent<FactoryMain>();
         return root;
-    }
-
-    static GameObject Inactive(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Child(string name, GameObject parent, params System.Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }

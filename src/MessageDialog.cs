@@ -95,7 +95,7 @@ public class MessageDialog : MonoBehaviour
     void fillButton(Button btn, string txt, Action cb)
     {
         // Adding to an empty string turns a null label into an empty string.
-        btn.GetComponentInChildren<Text>().text = string.Empty + txt;
+        btn.GetComponentInChildren<Text>(true).text = string.Empty + txt;
         // Old listeners are removed so reusing the dialog never fires callbacks from an earlier
         // Show.
         btn.onClick.RemoveAllListeners();

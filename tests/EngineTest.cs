@@ -57,6 +57,29 @@ namespace Tests
 
         class Runner : MonoBehaviour { }
 
+        /// <summary>A 640x640 white camera frame (a PNG in the test's folder), with a 300 px QR code
+        /// of the text at its centre, inside the block the scanner decodes; blank for null.</summary>
+        protected string QRFrame(string text)
+        {
+            const int size = 640, qr = 300, at = (size - qr) / 2;
+            var pixels = new byte[size * size * 4];
+            Array.Fill(pixels, (byte)255);
+            if (text != null)
+            {
+                var code = new ZXing.BarcodeWriterPixelData
+                {
+                    Format = ZXing.BarcodeFormat.QR_CODE,
+                    Options = new ZXing.Common.EncodingOptions { Width = qr, Height = qr, Margin = 1 }
+                }.Write(text);
+                for (int y = 0; y < code.Height; y++)
+                    Array.Copy(code.Pixels, y * code.Width * 4, pixels, ((at + y) * size + at) * 4, code.Width * 4);
+            }
+            string path = Path.Combine(Persistent, "frame-" + Guid.NewGuid().ToString("N") + ".png");
+            using (var file = File.Create(path))
+                new StbImageWriteSharp.ImageWriter().WritePng(pixels, size, size, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, file);
+            return path;
+        }
+
         public virtual void Dispose()
         {
             Engine.Reset();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types (Unity engine): YieldInstruction, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil,
 // CustomYieldInstruction, Coroutine and AsyncOperation. The scheduler that runs them is in Runtime.cs.
 using System;
 using System.Collections;
@@ -16,8 +16,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -52,13 +50,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     /// <summary>A running coroutine: its owner, its stack of nested enumerators and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -70,7 +61,6 @@ namespace UnityEngine
         internal float m_WaitUntilTime;
         internal int m_WaitFrame, m_WaitPhase;
         internal bool m_Done;
-        internal bool m_Running;
         internal Coroutine() { }
     }
 
@@ -80,20 +70,6 @@ namespace UnityEngine
         Action<AsyncOperation> m_Completed;
 
         public virtual bool isDone { get { return true; } }
-        public virtual float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
-        /// <summary>Added after the operation is done, the handler runs at once (as in Unity).</summary>
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_CompletedRaised) { value?.Invoke(this); return; }
-                m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
 
         /// <summary>Raises <see cref="completed"/> once; subclasses call it when they finish.</summary>
         protected void InvokeCompleted()

@@ -112,10 +112,6 @@ namespace UnityEngine.StandIn
                 }
         }
 
-        /// <summary>Sends OnApplicationPause(bool) to every live behaviour.</summary>
-        public static void Pause(bool paused) { Runtime.Broadcast("OnApplicationPause", paused); }
-        /// <summary>Sends OnApplicationFocus(bool) to every live behaviour.</summary>
-        public static void Focus(bool focused) { Runtime.Broadcast("OnApplicationFocus", focused); }
         /// <summary>Sends OnApplicationQuit to every live behaviour; Application.Quit calls it too.</summary>
         public static void Quit() { Runtime.Broadcast("OnApplicationQuit", null); QuitRequested = true; }
         /// <summary>True once Application.Quit (or Quit) was called; the host decides what to do.</summary>

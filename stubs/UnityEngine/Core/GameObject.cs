@@ -94,47 +94,21 @@ namespace UnityEngine
                 if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return Collect<T>(this, false, false, true); }
-        public Component[] GetComponents(Type type) { return Runtime.Collect(this, type, false, false, true).ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = Collect<T>(this, true, false, includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            List<Component> all = Runtime.Collect(this, type, true, false, includeInactive);
-            return all.Count > 0 ? all[0] : null;
-        }
         public T[] GetComponentsInChildren<T>() { return Collect<T>(this, true, false, false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(this, true, false, includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(Collect<T>(this, true, false, includeInactive)); }
-        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Runtime.Collect(this, type, true, false, includeInactive).ToArray(); }
         public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
         public T GetComponentInParent<T>(bool includeInactive)
         {
             T[] all = Collect<T>(this, false, true, includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public Component GetComponentInParent(Type type)
-        {
-            List<Component> all = Runtime.Collect(this, type, false, true, false);
-            return all.Count > 0 ? all[0] : null;
-        }
-        public T[] GetComponentsInParent<T>() { return Collect<T>(this, false, true, false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return Collect<T>(this, false, true, includeInactive); }
 
         static T[] Collect<T>(GameObject go, bool children, bool parents, bool includeInactive)
         {
@@ -151,12 +125,6 @@ namespace UnityEngine
         {
             if (!Runtime.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform t = m_Transform; t != null; t = t.parent) any |= Runtime.SendMessage(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
@@ -196,24 +164,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Runtime.SceneObjects())
-                if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
-            return list.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            return new GameObject(type.ToString());
-        }
     }
-
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_InstanceId; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         internal void AssignNewId() { m_InstanceId = --s_NextId; m_Destroyed = m_Destroying = false; }
@@ -53,7 +52,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Runtime.DestroyNow(obj);
         }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -61,7 +59,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
             return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
@@ -101,6 +98,5 @@ namespace UnityEngine
             foreach (Object o in Runtime.FindAll(typeof(T), false)) list.Add((T)o);
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Runtime.FindAll(type, false)).ToArray(); }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         internal static void ClearCache() { s_Cache.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (string.IsNullOrEmpty(path)) return null;
@@ -93,30 +92,11 @@ namespace UnityEngine
             return blank;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> list = new List<T>();
-            string dir = Path.Combine(Engine.DataPath, "Resources", path);
-            if (!Directory.Exists(dir)) return list.ToArray();
-            HashSet<string> seen = new HashSet<string>();
-            foreach (string f in Directory.GetFiles(dir))
-            {
-                string n = Path.GetFileNameWithoutExtension(f);
-                if (f.EndsWith(".meta") || !seen.Add(n)) continue;
-                T t = Load<T>(path.Length == 0 ? n : path.TrimEnd('/') + "/" + n);
-                if (t != null) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object assetToUnload) { }
 
-        public static Object[] FindObjectsOfTypeAll(Type type) { return new List<Object>(Runtime.FindAll(type, true)).ToArray(); }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             List<T> list = new List<T>();
@@ -131,7 +111,6 @@ namespace UnityEngine
         internal ResourceRequest(Object asset) { m_Asset = asset; InvokeCompleted(); }
         public Object asset { get { return m_Asset; } }
         public override bool isDone { get { return true; } }
-        public override float progress { get { return 1f; } }
     }
 
     public class TextAsset : Object
@@ -161,13 +140,6 @@ namespace UnityEngine
     {
         public ScriptableObject() { Runtime.s_OtherObjects.Add(this); }
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                foreach (Type t in ViewLoader.SafeTypes(a))
-                    if ((t.Name == className || t.FullName == className) && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-            return null;
-        }
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -179,6 +151,5 @@ namespace UnityEngine
             }
             return so;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 }

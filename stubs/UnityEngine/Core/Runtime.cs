@@ -50,16 +50,6 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects) if (!go.m_Destroyed) list.Add(go);
             return list;
         }
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (GameObject go in s_Objects)
-            {
-                if (go.m_Transform == t) return i;
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null) i++;
-            }
-            return 0;
-        }
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactiveAndAssets)
         {
             List<GameObject> gos = SceneObjects();
@@ -157,12 +147,6 @@ namespace UnityEngine
                 Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
             }
             return any;
-        }
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object value)
-        {
-            MethodInfo m = FindMessage(mb.GetType(), name, value != null ? 1 : 0) ?? FindMessage(mb.GetType(), name, 1);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) return null;
-            return Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
         }
 
         // ---- activation ----
@@ -368,10 +352,6 @@ namespace UnityEngine
         {
             s_Invokes.RemoveAll(e => e.Target == mb && (method == null || e.Method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(e => e.Target == mb && (method == null || e.Method == method));
-        }
         static void RunInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -444,13 +424,6 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_PendingDestroy.Clear();
             s_EndOfFramePhase = 0;
-        }
-
-        /// <summary>Destroys the scene's root objects that are not marked DontDestroyOnLoad (loading a scene).</summary>
-        internal static void UnloadScene()
-        {
-            foreach (GameObject go in SceneObjects())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroy) DestroyNow(go);
         }
     }
 }

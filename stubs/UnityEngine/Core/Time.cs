@@ -8,18 +8,13 @@ namespace UnityEngine
         internal static int s_FrameCount;
 
         public static float time { get { return s_Time; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-        public static float fixedTime { get { return s_Time; } }
-        public static float fixedUnscaledTime { get { return s_UnscaledTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         internal static void Advance(float seconds)
         {

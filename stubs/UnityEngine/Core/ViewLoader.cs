@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-        static readonly Dictionary<string, Type> s_ShortNames = new Dictionary<string, Type>();
 
         sealed class PendingRef
         {

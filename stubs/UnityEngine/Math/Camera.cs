@@ -9,14 +9,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4,
-    }
-
     public class Camera : Behaviour
     {
         private float m_Aspect = -1f;
@@ -28,13 +20,7 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
 
         public Rect pixelRect
         {
@@ -53,8 +39,6 @@ namespace UnityEngine
 
         public int pixelWidth => (int)pixelRect.width;
         public int pixelHeight => (int)pixelRect.height;
-        public int scaledPixelWidth => pixelWidth;
-        public int scaledPixelHeight => pixelHeight;
 
         public float aspect
         {
@@ -69,8 +53,6 @@ namespace UnityEngine
             }
             set { m_Aspect = value; }
         }
-
-        public void ResetAspect() { m_Aspect = -1f; }
 
         public Matrix4x4 projectionMatrix
         {
@@ -90,8 +72,6 @@ namespace UnityEngine
             set { m_Projection = value; }
         }
 
-        public void ResetProjectionMatrix() { m_Projection = null; }
-
         public Matrix4x4 worldToCameraMatrix
         {
             get
@@ -105,10 +85,6 @@ namespace UnityEngine
             }
             set { m_WorldToCamera = value; }
         }
-
-        public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
-
-        public void ResetWorldToCameraMatrix() { m_WorldToCamera = null; }
 
         public static Camera main
         {
@@ -144,8 +120,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount => allCameras.Length;
-
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
@@ -179,12 +153,6 @@ namespace UnityEngine
             return new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z);
         }
 
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            Rect p = pixelRect;
-            return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
-        }
-
         // The ray starts on the near plane and runs through the point towards the far plane.
         public Ray ViewportPointToRay(Vector3 position)
         {
@@ -194,7 +162,5 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
-
-        public void Render() { }
     }
 }

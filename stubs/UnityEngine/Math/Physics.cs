@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.Physics, Collider, BoxCollider, SphereCollider, MeshCollider (Unity engine):
-// no physics engine; raycasts are real against the enabled colliders of active objects: a box or mesh
-// collider is hit on its world-space bounds (axis-aligned box from the transform), a sphere collider on
-// its sphere. Hits are sorted nearest first; a layer mask filters on GameObject.layer.
+// Stand-in for UnityEngine.Physics and Collider (Unity engine): no physics engine; raycasts are real
+// against the enabled colliders of active objects, each hit on its world-space bounds (axis-aligned box
+// from the transform). Hits are sorted nearest first; a layer mask filters on GameObject.layer.
 using System;
 using System.Collections.Generic;
 
@@ -18,9 +17,7 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers { get; set; } = true;
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
@@ -47,11 +44,6 @@ namespace UnityEngine
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
@@ -128,90 +120,6 @@ namespace UnityEngine
             n[axis] = rel[axis] >= 0f ? 1f : -1f;
             hitInfo = new RaycastHit { point = p, normal = n, distance = d, collider = this };
             return true;
-        }
-
-        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => WorldBox(center, size);
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-
-        private float WorldRadius()
-        {
-            Vector3 s = transform.lossyScale;
-            return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-        }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                float r = WorldRadius() * 2f;
-                return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r));
-            }
-        }
-
-        public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default(RaycastHit);
-            Vector3 c = transform.TransformPoint(center);
-            float r = WorldRadius();
-            Vector3 oc = ray.origin - c;
-            float b = Vector3.Dot(oc, ray.direction);
-            float disc = b * b - (oc.sqrMagnitude - r * r);
-            if (disc < 0f)
-            {
-                return false;
-            }
-            float sq = (float)Math.Sqrt(disc);
-            float d = -b - sq;
-            if (d < 0f)
-            {
-                d = -b + sq;
-                if (d < 0f)
-                {
-                    return false;
-                }
-                d = 0f;
-            }
-            if (d > maxDistance)
-            {
-                return false;
-            }
-            Vector3 p = ray.GetPoint(d);
-            hitInfo = new RaycastHit { point = p, normal = (p - c).normalized, distance = d, collider = this };
-            return true;
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (sharedMesh == null)
-                {
-                    MeshFilter f = GetComponent<MeshFilter>();
-                    if (f != null && f.sharedMesh != null)
-                    {
-                        sharedMesh = f.sharedMesh;
-                    }
-                }
-                return sharedMesh != null ? WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size) : WorldBox(Vector3.zero, Vector3.one);
-            }
         }
     }
 }

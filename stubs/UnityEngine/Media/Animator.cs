@@ -35,16 +35,6 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public float speed { get; internal set; }
-        public float speedMultiplier { get { return 1f; } }
-        public bool loop { get { return false; } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
-        public int nameHash { get { return fullPathHash; } }
-
-        public bool IsName(string name)
-        {
-            return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name);
-        }
     }
 
     public class Animator : Behaviour
@@ -120,22 +110,13 @@ namespace UnityEngine
             m_Params[name] = true;
         }
 
-        public void ResetTrigger(string name) { m_Params[name] = false; }
         public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public bool GetBool(string name) { return Get(name) is bool b && b; }
         public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
 
         public int GetInteger(string name)
         {
             var v = Get(name);
             return v is int i ? i : v is float f ? (int)f : 0;
-        }
-
-        public float GetFloat(string name)
-        {
-            var v = Get(name);
-            return v is float f ? f : v is int i ? i : 0f;
         }
 
         private object Get(string name)
@@ -155,14 +136,6 @@ namespace UnityEngine
                 normalizedTime = len > 0f ? m_Time / len : 1f,
                 speed = 1f,
             };
-        }
-
-        public void Rebind()
-        {
-            m_Params.Clear();
-            m_State = null;
-            m_Time = 0f;
-            m_PlayId++;
         }
 
         private void OnDisable()

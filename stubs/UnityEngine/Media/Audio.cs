@@ -31,7 +31,6 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float pitch { get; set; } = 1f;
         public float time { get; set; }
@@ -53,24 +52,6 @@ namespace UnityEngine
             isPlaying = false;
             m_Paused = false;
             time = 0f;
-        }
-
-        public void Pause()
-        {
-            if (isPlaying)
-            {
-                isPlaying = false;
-                m_Paused = true;
-            }
-        }
-
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                m_Paused = false;
-                isPlaying = clip != null;
-            }
         }
 
         private void OnEnable()

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.Texture, Texture2D, TextureFormat, FilterMode, TextureWrapMode (Unity engine).
+// Stand-in for UnityEngine.Texture, Texture2D, TextureFormat (Unity engine).
 // Texture2D keeps its pixels in memory as Color32, row 0 at the bottom as Unity does. LoadImage decodes
-// PNG/JPG (and the other formats stb reads) with StbImageSharp into RGBA32; EncodeToPNG/EncodeToJPG write
+// PNG/JPG (and the other formats stb reads) with StbImageSharp into RGBA32; EncodeToJPG writes
 // with StbImageWriteSharp. Apply() has no GPU to upload to, so it does nothing.
 using System;
 using System.IO;
@@ -10,15 +10,11 @@ using StbImageWriteSharp;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
 
     public class Texture : Object
     {
         public virtual int width { get { return 0; } }
         public virtual int height { get { return 0; } }
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 
         internal static Color ToColor(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 
@@ -146,15 +142,6 @@ namespace UnityEngine
             return raw;
         }
 
-        public byte[] EncodeToPNG()
-        {
-            using (var ms = new MemoryStream())
-            {
-                new ImageWriter().WritePng(Raw(4), m_Width, m_Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
-                return ms.ToArray();
-            }
-        }
-
         public byte[] EncodeToJPG() { return EncodeToJPG(75); }
 
         public byte[] EncodeToJPG(int quality)
@@ -166,31 +153,7 @@ namespace UnityEngine
             }
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Width == 0 || m_Height == 0)
-            {
-                return new Color(0f, 0f, 0f, 0f);
-            }
-            return ToColor(m_Pixels[Math.Clamp(y, 0, m_Height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)]);
-        }
-
-        public Color[] GetPixels() { return Block(m_Pixels, m_Width, m_Height, 0, 0, m_Width, m_Height); }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            return Block(m_Pixels, m_Width, m_Height, x, y, blockWidth, blockHeight);
-        }
-
         public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < m_Width && y < m_Height)
-            {
-                m_Pixels[y * m_Width + x] = ToColor32(color);
-            }
-        }
 
         public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
 
@@ -223,14 +186,5 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        // Unity's Resize leaves the contents undefined; here they are cleared.
-        public bool Resize(int width, int height)
-        {
-            Reallocate(width, height);
-            return true;
-        }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine.Video
     {
         public double length { get; set; } = VideoPlayer.StandInLength;
         public double frameRate { get; set; } = VideoPlayer.StandInFrameRate;
-        public string originalPath { get; set; }
     }
 
     public class VideoPlayer : Behaviour

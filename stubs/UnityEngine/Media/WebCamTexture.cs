@@ -2,7 +2,7 @@
 // "StandInCamera" (back-facing). Its picture is the image the host last gave through
 // Engine.CameraImage(path); before any image it is a blank (transparent black) frame of the requested
 // size (640x480 when none was requested). A stopped texture reports 16x16, as Unity's does before the
-// camera starts. A playing camera delivers a frame every frame, so didUpdateThisFrame == isPlaying.
+// camera starts. A playing camera delivers a frame every frame.
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -41,9 +41,7 @@ namespace UnityEngine
         public string deviceName { get; set; }
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
-        public float requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
-        public bool didUpdateThisFrame { get { return isPlaying; } }
         public int videoRotationAngle { get { return 0; } }
         public bool videoVerticallyMirrored { get { return false; } }
 
@@ -68,7 +66,6 @@ namespace UnityEngine
         }
 
         public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; }
 
         private Color32[] Frame()
@@ -79,14 +76,6 @@ namespace UnityEngine
             }
             return new Color32[width * height];
         }
-
-        public Color GetPixel(int x, int y)
-        {
-            int w = width, h = height;
-            return ToColor(Frame()[System.Math.Clamp(y, 0, h - 1) * w + System.Math.Clamp(x, 0, w - 1)]);
-        }
-
-        public Color[] GetPixels() { return Block(Frame(), width, height, 0, 0, width, height); }
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {

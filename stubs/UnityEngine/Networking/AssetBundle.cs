@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle, AssetBundleRequest, AssetBundleCreateRequest, Caching and
+// Stand-in for UnityEngine.AssetBundle, AssetBundleRequest, Caching and
 // Hash128 (Unity engine). A bundle is a zip (System.IO.Compression) of files named after their
 // assets: `<asset>.prefab` (view JSON, built by core's ViewLoader into a GameObject), `.png`/`.jpg`
 // (Texture2D through LoadImage; a Sprite or a Material holding it when asked for those types), and
@@ -56,54 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path)) : null;
-        }
-
-        public static AssetBundle LoadFromMemory(byte[] binary)
-        {
-            try
-            {
-                return new AssetBundle(ReadEntries(binary, "memory"));
-            }
-            catch (InvalidDataException e)
-            {
-                Debug.LogError(e.Message);
-                return null;
-            }
-        }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            return new AssetBundleCreateRequest(LoadFromMemory(binary));
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            var names = new string[entries.Count];
-            for (int i = 0; i < names.Length; i++)
-            {
-                names[i] = entries[i].Key.ToLowerInvariant();
-            }
-            return names;
-        }
-
-        public bool Contains(string name)
-        {
-            return Find(name).Count > 0;
-        }
-
-        public Object LoadAsset(string name)
-        {
-            return LoadAsset(name, typeof(Object));
-        }
-
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return (T)LoadAsset(name, typeof(T));
-        }
-
         public Object LoadAsset(string name, Type type)
         {
             foreach (var e in Find(name))
@@ -115,11 +67,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string name)
-        {
-            return LoadAssetAsync(name, typeof(Object));
         }
 
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object
@@ -261,19 +208,6 @@ namespace UnityEngine
         public Object asset => allAssets.Length > 0 ? allAssets[0] : null;
         public Object[] allAssets { get; private set; }
         public override bool isDone => true;
-        public override float progress => 1f;
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundleCreateRequest(AssetBundle bundle)
-        {
-            assetBundle = bundle;
-        }
-
-        public AssetBundle assetBundle { get; private set; }
-        public override bool isDone => true;
-        public override float progress => 1f;
     }
 
     public static class Caching
@@ -290,34 +224,12 @@ namespace UnityEngine
         {
             return hash.isValid && !string.IsNullOrEmpty(url) && File.Exists(FileFor(url, hash));
         }
-
-        public static bool ClearCache()
-        {
-            try
-            {
-                if (Directory.Exists(Root))
-                {
-                    Directory.Delete(Root, true);
-                }
-                return true;
-            }
-            catch (IOException)
-            {
-                return false;
-            }
-        }
     }
 
     /// <summary>128 bits written as 32 hex digits; Parse reads up to 32 (missing or bad digits count as 0).</summary>
     public struct Hash128 : IEquatable<Hash128>
     {
         private readonly ulong hi, lo;
-
-        public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3)
-        {
-            hi = (ulong)u32_0 << 32 | u32_1;
-            lo = (ulong)u32_2 << 32 | u32_3;
-        }
 
         private Hash128(ulong hi, ulong lo)
         {
@@ -368,16 +280,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return (hi ^ lo).GetHashCode();
-        }
-
-        public static bool operator ==(Hash128 a, Hash128 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Hash128 a, Hash128 b)
-        {
-            return !a.Equals(b);
         }
     }
 }

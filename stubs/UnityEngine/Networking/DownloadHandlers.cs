@@ -175,11 +175,6 @@ namespace UnityEngine.Networking
                 return tex;
             }
         }
-
-        public static Texture2D GetContent(UnityWebRequest www)
-        {
-            return (www.downloadHandler as DownloadHandlerTexture)?.texture;
-        }
     }
 
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
@@ -188,14 +183,6 @@ namespace UnityEngine.Networking
         private readonly Hash128 hash;
         private List<KeyValuePair<string, byte[]>> entries;
         private AssetBundle bundle;
-
-        public DownloadHandlerAssetBundle(string url, uint crc) : this(url, default(Hash128), crc)
-        {
-        }
-
-        public DownloadHandlerAssetBundle(string url, uint version, uint crc) : this(url, new Hash128(0, 0, 0, version), crc)
-        {
-        }
 
         public DownloadHandlerAssetBundle(string url, Hash128 hash, uint crc)
         {
@@ -245,11 +232,6 @@ namespace UnityEngine.Networking
                 }
             }
             base.Complete(ok, fromNetwork);
-        }
-
-        public static AssetBundle GetContent(UnityWebRequest www)
-        {
-            return (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
         }
     }
 

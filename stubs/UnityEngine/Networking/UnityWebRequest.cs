@@ -19,11 +19,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
-        public const string kHttpVerbDELETE = "DELETE";
 
         private static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         private static readonly HashSet<UnityWebRequest> running = new HashSet<UnityWebRequest>();
@@ -90,7 +86,6 @@ namespace UnityEngine.Networking
         public string error => done ? errorText : null;
         public long responseCode => Interlocked.Read(ref code);
         public ulong downloadedBytes => (ulong)Interlocked.Read(ref received);
-        public float uploadProgress => done || sentBody ? 1f : 0f;
 
         public float downloadProgress
         {
@@ -150,18 +145,6 @@ namespace UnityEngine.Networking
                 throw new InvalidOperationException("UnityWebRequest has already been sent; cannot modify headers");
             }
             requestHeaders[name] = value;
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string value;
-            var h = done ? responseHeaders : null;
-            return h != null && h.TryGetValue(name, out value) ? value : null;
-        }
-
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            return done ? responseHeaders : null;
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -349,7 +332,6 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest webRequest { get; private set; }
         public override bool isDone => webRequest.isDone;
-        public override float progress => webRequest.downloadProgress;
 
         internal void Poll()
         {
@@ -363,16 +345,6 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestAssetBundle
     {
-        public static UnityWebRequest GetAssetBundle(string uri, uint crc = 0)
-        {
-            return GetAssetBundle(uri, default(Hash128), crc);
-        }
-
-        public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc)
-        {
-            return GetAssetBundle(uri, new Hash128(0, 0, 0, version), crc);
-        }
-
         public static UnityWebRequest GetAssetBundle(string uri, Hash128 hash, uint crc = 0)
         {
             return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAssetBundle(uri, hash, crc), null);

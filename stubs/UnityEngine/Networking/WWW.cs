@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         private readonly UnityWebRequest request;
         private Texture2D tex;
-        private AssetBundle bundle;
 
         public WWW(string url)
         {
@@ -24,17 +23,9 @@ namespace UnityEngine
             request.SendWebRequest();
         }
 
-        public WWW(string url, WWWForm form)
-        {
-            request = UnityWebRequest.Post(url, form);
-            request.SendWebRequest();
-        }
-
         public override bool keepWaiting => !request.isDone;
         public string url => request.url;
         public bool isDone => request.isDone;
-        public float progress => request.downloadProgress;
-        public Dictionary<string, string> responseHeaders => request.GetResponseHeaders() ?? new Dictionary<string, string>();
 
         /// <summary>null when fine; "404 Not Found" for an HTTP error, else the request's error.</summary>
         public string error
@@ -62,18 +53,6 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle
-        {
-            get
-            {
-                if ((object)bundle == null && bytes != null)
-                {
-                    bundle = AssetBundle.LoadFromMemory(bytes);
-                }
-                return bundle;
-            }
-        }
-
         private bool Finished()
         {
             if (!request.isDone && UnityWebRequest.LocalPath(request.url) != null)
@@ -81,11 +60,6 @@ namespace UnityEngine
                 request.Wait();
             }
             return request.isDone;
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return WebUtility.UrlEncode(s);
         }
 
         public static string UnEscapeURL(string s)
@@ -108,17 +82,6 @@ namespace UnityEngine
         public void AddField(string fieldName, string value)
         {
             fields.Add(Tuple.Create(fieldName, Encoding.UTF8.GetBytes(value ?? ""), (string)null, "text/plain; charset=\"utf-8\""));
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            multipart = true;
-            fields.Add(Tuple.Create(fieldName, contents, fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
         }
 
         public Dictionary<string, string> headers => new Dictionary<string, string>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup, Slider, Scrollbar, InputField,
+// Stand-in for UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup, Slider, InputField,
 // Dropdown, ScrollRect (Unity engine). Their events fire as in Unity: a click invokes onClick or flips
 // a toggle, setting a value fires onValueChanged when it changes, an input field takes typed characters
 // through onValidateInput and characterLimit and fires onEndEdit when it loses focus. Nothing is drawn;
@@ -13,12 +13,9 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
         ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
         [SerializeField]
         private bool m_Interactable = true;
         public Graphic targetGraphic;
-        public Transition transition = Transition.ColorTint;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
@@ -72,7 +69,7 @@ namespace UnityEngine.UI
         public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
@@ -94,18 +91,13 @@ namespace UnityEngine.UI
                 Press();
             }
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
-        public enum ToggleTransition { None, Fade }
-
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
         public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField]
@@ -201,8 +193,6 @@ namespace UnityEngine.UI
                 InternalToggle();
             }
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
     }
 
     public class ToggleGroup : UIBehaviour
@@ -243,25 +233,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in m_Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
@@ -271,8 +242,6 @@ namespace UnityEngine.UI
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        public RectTransform fillRect;
-        public RectTransform handleRect;
         public Direction direction = Direction.LeftToRight;
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField]
@@ -286,7 +255,6 @@ namespace UnityEngine.UI
 
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
         public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
 
         public float normalizedValue
@@ -294,8 +262,6 @@ namespace UnityEngine.UI
             get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         }
-
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         protected virtual void Set(float input, bool sendCallback)
         {
@@ -337,52 +303,10 @@ namespace UnityEngine.UI
         private RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
-        public RectTransform handleRect;
-        public Direction direction = Direction.LeftToRight;
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        [SerializeField]
-        private float m_Value;
-        [SerializeField]
-        private float m_Size = 0.2f;
-
-        public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-        public int numberOfSteps { get; set; }
-
-        public float value
-        {
-            get { return m_Value; }
-            set { SetValue(value, true); }
-        }
-
-        public void SetValueWithoutNotify(float input) { SetValue(input, false); }
-
-        private void SetValue(float input, bool sendCallback)
-        {
-            float v = Mathf.Clamp01(input);
-            if (m_Value == v)
-            {
-                return;
-            }
-            m_Value = v;
-            if (sendCallback)
-            {
-                onValueChanged.Invoke(v);
-            }
-        }
-    }
-
-    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
+    public class InputField : Selectable, IPointerClickHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public enum InputType { Standard, AutoCorrect, Password }
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
         public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
 
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
@@ -393,21 +317,13 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [Serializable]
-        public class EndEditEvent : UnityEvent<string> { }
-
         public Text textComponent;
         public Graphic placeholder;
         public ContentType contentType = ContentType.Standard;
         public InputType inputType = InputType.Standard;
-        public CharacterValidation characterValidation = CharacterValidation.None;
         public LineType lineType = LineType.SingleLine;
         public bool readOnly;
         public char asteriskChar = '*';
-        public float caretBlinkRate = 0.85f;
-        public int caretWidth = 1;
-        public bool shouldHideMobileInput;
-        public Color selectionColor = new Color(168f / 255f, 206f / 255f, 1f, 192f / 255f);
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnValidateInput onValidateInput;
@@ -444,8 +360,6 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set { SetText(value, true); }
         }
-
-        public void SetTextWithoutNotify(string input) { SetText(input, false); }
 
         private void SetText(string value, bool sendCallback)
         {
@@ -520,10 +434,6 @@ namespace UnityEngine.UI
             onEndEdit.Invoke(m_Text);
         }
 
-        public void MoveTextEnd(bool shift) { m_Caret = m_Text.Length; if (!shift) { m_Anchor = m_Caret; } }
-        public void MoveTextStart(bool shift) { m_Caret = 0; if (!shift) { m_Anchor = 0; } }
-        public void ForceLabelUpdate() { UpdateLabel(); }
-
         /// <summary>One typed character, as Unity's Append: validation (given the anchor end of the
         /// selection as the index), then it replaces the selection. Focusing selects all, anchor at the end.</summary>
         internal void Append(char c)
@@ -591,19 +501,9 @@ namespace UnityEngine.UI
                 ActivateInputField();
             }
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (IsActive() && IsInteractable() && !m_Focused)
-            {
-                ActivateInputField();
-            }
-        }
-
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
     }
 
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public class Dropdown : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class OptionData
@@ -613,25 +513,13 @@ namespace UnityEngine.UI
 
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
-        }
-
-        [Serializable]
-        public class OptionDataList
-        {
-            public List<OptionData> options = new List<OptionData>();
         }
 
         [Serializable]
         public class DropdownEvent : UnityEvent<int> { }
 
-        public RectTransform template;
         public Text captionText;
         public Image captionImage;
-        public Text itemText;
-        public Image itemImage;
-        public float alphaFadeSpeed = 0.15f;
         public DropdownEvent onValueChanged = new DropdownEvent();
         [SerializeField]
         private int m_Value;
@@ -649,10 +537,6 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set { Set(value, true); }
         }
-
-        public bool IsExpanded { get { return m_Shown; } }
-
-        public void SetValueWithoutNotify(int input) { Set(input, false); }
 
         private void Set(int input, bool sendCallback)
         {
@@ -689,33 +573,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (string s in options)
-            {
-                m_Options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (Sprite s in options)
-            {
-                m_Options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
-
         public void Show()
         {
             if (IsActive() && IsInteractable())
@@ -724,19 +581,14 @@ namespace UnityEngine.UI
             }
         }
 
-        public void Hide() { m_Shown = false; }
-
         public virtual void OnPointerClick(PointerEventData eventData) { Show(); }
-        public virtual void OnSubmit(BaseEventData eventData) { Show(); }
-        public virtual void OnCancel(BaseEventData eventData) { Hide(); }
     }
 
     /// <summary>Drags move the content (anchoredPosition) on the enabled axes; normalized positions are
     /// worked out from the content's and the viewport's sizes as Unity does (0 = left/bottom).</summary>
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
 
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -746,19 +598,10 @@ namespace UnityEngine.UI
         public bool horizontal = true;
         public bool vertical = true;
         public MovementType movementType = MovementType.Elastic;
-        public float elasticity = 0.1f;
-        public bool inertia = true;
-        public float decelerationRate = 0.135f;
-        public float scrollSensitivity = 1f;
-        public Scrollbar horizontalScrollbar;
-        public Scrollbar verticalScrollbar;
-        public ScrollbarVisibility horizontalScrollbarVisibility;
-        public ScrollbarVisibility verticalScrollbarVisibility;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         private Vector2 m_Velocity;
         private bool m_Dragging;
 
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
         public RectTransform viewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
 
         public Vector2 normalizedPosition
@@ -816,8 +659,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void StopMovement() { m_Velocity = Vector2.zero; }
-
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { m_Velocity = Vector2.zero; }
         public virtual void OnBeginDrag(PointerEventData eventData) { m_Dragging = eventData.button == PointerEventData.InputButton.Left && IsActive(); }
         public virtual void OnEndDrag(PointerEventData eventData) { m_Dragging = false; }
@@ -830,13 +671,6 @@ namespace UnityEngine.UI
                 float dt = Time.unscaledDeltaTime > 0f ? Time.unscaledDeltaTime : 1f / 30f;
                 m_Velocity = eventData.delta / dt;
             }
-        }
-
-        public virtual void OnScroll(PointerEventData data)
-        {
-            Vector2 d = data.scrollDelta;
-            d.y *= -1f;
-            Move(d * scrollSensitivity);
         }
 
         private void Move(Vector2 delta)

@@ -19,12 +19,8 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
 
     public class UIBehaviour : MonoBehaviour
     {
@@ -33,7 +29,6 @@ namespace UnityEngine.EventSystems
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
-        protected virtual void OnRectTransformDimensionsChange() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
         public bool IsDestroyed() { return this == null; }
     }
@@ -41,8 +36,6 @@ namespace UnityEngine.EventSystems
     public class AbstractEventData
     {
         protected bool m_Used;
-        public virtual bool used { get { return m_Used; } }
-        public virtual void Use() { m_Used = true; }
         public virtual void Reset() { m_Used = false; }
     }
 
@@ -50,12 +43,6 @@ namespace UnityEngine.EventSystems
     {
         private readonly EventSystem m_EventSystem;
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public BaseInputModule currentInputModule { get { return m_EventSystem != null ? m_EventSystem.GetComponent<BaseInputModule>() : null; } }
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { m_EventSystem?.SetSelectedGameObject(value, this); }
-        }
     }
 
     public struct RaycastResult
@@ -64,14 +51,8 @@ namespace UnityEngine.EventSystems
         public BaseRaycaster module;
         public float distance;
         public float index;
-        public int depth;
-        public int sortingLayer;
-        public int sortingOrder;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid { get { return gameObject != null; } }
-        public void Clear() { this = default(RaycastResult); }
     }
 
     public class PointerEventData : BaseEventData
@@ -101,11 +82,9 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public float clickTime { get; set; }
         public int clickCount { get; set; }
-        public Vector2 scrollDelta { get; set; }
         public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
-        public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
         public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
 
         private GameObject m_PointerPress;
@@ -121,9 +100,6 @@ namespace UnityEngine.EventSystems
                 }
             }
         }
-
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
     }
 
     public static class ExecuteEvents
@@ -149,12 +125,8 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IDragHandler> dragHandler { get; } = (h, e) => h.OnDrag(ValidateEventData<PointerEventData>(e));
         public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, e) => h.OnEndDrag(ValidateEventData<PointerEventData>(e));
         public static EventFunction<IDropHandler> dropHandler { get; } = (h, e) => h.OnDrop(ValidateEventData<PointerEventData>(e));
-        public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, e) => h.OnScroll(ValidateEventData<PointerEventData>(e));
         public static EventFunction<ISelectHandler> selectHandler { get; } = (h, e) => h.OnSelect(e);
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, e) => h.OnDeselect(e);
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, e) => h.OnSubmit(e);
-        public static EventFunction<ICancelHandler> cancelHandler { get; } = (h, e) => h.OnCancel(e);
-        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, e) => h.OnUpdateSelected(e);
 
         // The active and enabled components of the object that implement T, in component order.
         private static List<T> Handlers<T>(GameObject target) where T : class, IEventSystemHandler
@@ -233,34 +205,7 @@ namespace UnityEngine.EventSystems
     public abstract class BaseRaycaster : UIBehaviour
     {
         public virtual Camera eventCamera { get { return null; } }
-        public virtual int sortOrderPriority { get { return int.MinValue; } }
-        public virtual int renderOrderPriority { get { return int.MinValue; } }
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-    }
-
-    public class PhysicsRaycaster : BaseRaycaster
-    {
-        public override Camera eventCamera { get { return GetComponent<Camera>(); } }
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-    }
-
-    public abstract class BaseInputModule : UIBehaviour
-    {
-        public virtual void Process() { }
-        public virtual bool IsPointerOverGameObject(int pointerId) { return EventSystem.current != null && EventSystem.current.IsPointerOverGameObject(pointerId); }
-    }
-
-    public abstract class PointerInputModule : BaseInputModule { }
-
-    public class StandaloneInputModule : PointerInputModule
-    {
-        public string horizontalAxis = "Horizontal";
-        public string verticalAxis = "Vertical";
-        public string submitButton = "Submit";
-        public string cancelButton = "Cancel";
-        public float inputActionsPerSecond = 10;
-        public float repeatDelay = 0.5f;
-        public bool forceModuleActive;
     }
 
     public class EventSystem : UIBehaviour
@@ -268,10 +213,6 @@ namespace UnityEngine.EventSystems
         private static EventSystem s_Current;
         private GameObject m_CurrentSelected;
         private bool m_SelectionGuard;
-
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
-        public GameObject firstSelectedGameObject;
 
         // The host's pointer: the object under the finger while a click or swipe is in progress.
         internal static GameObject s_PointerOver;
@@ -322,8 +263,6 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
         public bool alreadySelecting { get { return m_SelectionGuard; } }
-        public bool isFocused { get { return true; } }
-        public BaseInputModule currentInputModule { get { return GetComponent<BaseInputModule>(); } }
 
         public void SetSelectedGameObject(GameObject selected)
         {
@@ -347,16 +286,6 @@ namespace UnityEngine.EventSystems
             {
                 m_SelectionGuard = false;
             }
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return s_PointerOver != null && s_PointerOver.activeInHierarchy;
         }
 
         /// <summary>The object under the host's pointer when the position is where the host pressed;
@@ -384,7 +313,7 @@ namespace UnityEngine.EventSystems
     /// {"type":"EventTrigger","triggers":[{"eventID":"PointerDown","callback":{"calls":[{"target":{"ref":"X"},"method":"OnDown"}]}}]}.</summary>
     public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
         IPointerClickHandler, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
-        IScrollHandler, ISelectHandler, IDeselectHandler, IUpdateSelectedHandler, ISubmitHandler, ICancelHandler
+        ISelectHandler, IDeselectHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -397,7 +326,6 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
-        public List<Entry> delegates { get { return triggers; } set { triggers = value; } }
 
         private void Run(EventTriggerType id, BaseEventData eventData)
         {
@@ -424,11 +352,7 @@ namespace UnityEngine.EventSystems
         public virtual void OnDrag(PointerEventData eventData) { Run(EventTriggerType.Drag, eventData); }
         public virtual void OnEndDrag(PointerEventData eventData) { Run(EventTriggerType.EndDrag, eventData); }
         public virtual void OnDrop(PointerEventData eventData) { Run(EventTriggerType.Drop, eventData); }
-        public virtual void OnScroll(PointerEventData eventData) { Run(EventTriggerType.Scroll, eventData); }
         public virtual void OnSelect(BaseEventData eventData) { Run(EventTriggerType.Select, eventData); }
         public virtual void OnDeselect(BaseEventData eventData) { Run(EventTriggerType.Deselect, eventData); }
-        public virtual void OnUpdateSelected(BaseEventData eventData) { Run(EventTriggerType.UpdateSelected, eventData); }
-        public virtual void OnSubmit(BaseEventData eventData) { Run(EventTriggerType.Submit, eventData); }
-        public virtual void OnCancel(BaseEventData eventData) { Run(EventTriggerType.Cancel, eventData); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityEvent, UnityEvent<T0..T3>, UnityAction<..>.
+// Stand-in for UnityEngine.Events (Unity engine): UnityEvent, UnityEvent<T0>, UnityAction, UnityAction<T0>.
 // Runtime listeners are plain delegates. Listeners wired in a view (what Unity keeps as persistent
 // calls) are the JSON key "calls": [{"target": {"ref": "Path"}, "method": "OnClickX", "argument": "..."}].
 // The path is found from the object that sends the event (a clicked Button, an EventTrigger, a typed
@@ -19,9 +19,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     public class PersistentCall
@@ -154,23 +151,9 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void RemoveDelegate(Delegate d)
-        {
-            int i = m_Listeners == null ? -1 : m_Listeners.LastIndexOf(d);
-            if (i >= 0)
-            {
-                m_Listeners.RemoveAt(i);
-            }
-        }
-
         public void RemoveAllListeners()
         {
             m_Listeners?.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return calls == null ? 0 : calls.Count;
         }
 
         // Runs the view's calls and returns the runtime listeners to call, as they were at the start.
@@ -192,7 +175,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
         public void Invoke() { foreach (Delegate d in Begin()) { ((UnityAction)d)(); } }
     }
 
@@ -200,31 +182,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
         public void Invoke(T0 arg0) { foreach (Delegate d in Begin(arg0)) { ((UnityAction<T0>)d)(arg0); } }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveDelegate(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Begin(arg0, arg1)) { ((UnityAction<T0, T1>)d)(arg0, arg1); } }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveDelegate(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Begin(arg0, arg1, arg2)) { ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); } }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { RemoveDelegate(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { foreach (Delegate d in Begin(arg0, arg1, arg2, arg3)) { ((UnityAction<T0, T1, T2, T3>)d)(arg0, arg1, arg2, arg3); } }
     }
 }

@@ -3,7 +3,6 @@
 // (Unity engine). Nothing is drawn: graphics keep their values. Text sizes are estimated from the
 // string: a narrow character is 0.55 × fontSize wide, a wide (CJK) one 1 × fontSize, a line is
 // 1.15 × fontSize × lineSpacing high; lines wrap at the width when horizontalOverflow is Wrap.
-// Graphic.Rebuild() runs OnPopulateMesh into a VertexHelper for code that wants the mesh.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine.EventSystems;
@@ -22,9 +21,6 @@ namespace UnityEngine
         public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
-        public Vector4 uv1;
-        public Vector4 uv2;
-        public Vector4 uv3;
         public static UIVertex simpleVert = new UIVertex { color = new Color32(255, 255, 255, 255), normal = new Vector3(0f, 0f, -1f), tangent = new Vector4(1f, 0f, 0f, -1f) };
     }
 
@@ -39,7 +35,6 @@ namespace UnityEngine
         public int startCharIdx;
         public int height;
         public float topY;
-        public float leading;
     }
 
     public struct TextGenerationSettings
@@ -76,19 +71,11 @@ namespace UnityEngine
         private bool m_Valid;
 
         public TextGenerator() { }
-        public TextGenerator(int initialCapacity) { }
 
         public IList<UIVertex> verts { get { return m_Verts; } }
         public IList<UICharInfo> characters { get { return m_Chars; } }
-        public IList<UILineInfo> lines { get { return m_Lines; } }
-        public int vertexCount { get { return m_Verts.Count; } }
-        public int characterCount { get { return m_Chars.Count; } }
-        public int characterCountVisible { get { return System.Math.Max(0, m_Chars.Count - 1); } }
-        public int lineCount { get { return m_Lines.Count; } }
         public int fontSizeUsedForBestFit { get; private set; }
         public Rect rectExtents { get; private set; }
-
-        public void Invalidate() { m_Valid = false; }
 
         public bool PopulateWithErrors(string str, TextGenerationSettings settings, GameObject context) { return Populate(str, settings); }
 
@@ -188,10 +175,6 @@ namespace UnityEngine.UI
         private readonly List<int> m_Indices = new List<int>();
 
         public VertexHelper() { }
-        public VertexHelper(Mesh m) { }
-
-        public int currentVertCount { get { return m_Verts.Count; } }
-        public int currentIndexCount { get { return m_Indices.Count; } }
 
         public void Clear()
         {
@@ -200,10 +183,6 @@ namespace UnityEngine.UI
         }
 
         public void Dispose() { Clear(); }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = m_Verts[i]; }
-        public void SetUIVertex(UIVertex vertex, int i) { m_Verts[i] = vertex; }
-        public void AddVert(UIVertex v) { m_Verts.Add(v); }
 
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
         {
@@ -231,37 +210,6 @@ namespace UnityEngine.UI
             AddTriangle(start, start + 1, start + 2);
             AddTriangle(start + 2, start + 3, start);
         }
-
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            int start = m_Verts.Count;
-            m_Verts.AddRange(verts);
-            foreach (int i in indices)
-            {
-                m_Indices.Add(start + i);
-            }
-        }
-
-        public void AddUIVertexTriangleStream(List<UIVertex> verts)
-        {
-            int start = m_Verts.Count;
-            m_Verts.AddRange(verts);
-            for (int i = 0; i < verts.Count; i++)
-            {
-                m_Indices.Add(start + i);
-            }
-        }
-
-        public void GetUIVertexStream(List<UIVertex> stream)
-        {
-            stream.Clear();
-            foreach (int i in m_Indices)
-            {
-                stream.Add(m_Verts[i]);
-            }
-        }
-
-        public void FillMesh(Mesh mesh) { }
     }
 
     public abstract class Graphic : UIBehaviour
@@ -287,11 +235,8 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
         public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; SetMaterialDirty(); } }
-        public virtual Material materialForRendering { get { return material; } }
-        public virtual Texture mainTexture { get { return null; } }
         public RectTransform rectTransform { get { return transform as RectTransform ?? GetComponent<RectTransform>(); } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public int depth { get { return -1; } }
 
         public virtual void SetAllDirty()
         {
@@ -303,16 +248,6 @@ namespace UnityEngine.UI
         public virtual void SetLayoutDirty() { }
         public virtual void SetVerticesDirty() { }
         public virtual void SetMaterialDirty() { }
-        public virtual void SetNativeSize() { }
-        public virtual void Rebuild(CanvasUpdate update) { }
-
-        /// <summary>Builds the mesh the way the canvas would before drawing, and returns it.</summary>
-        public VertexHelper Rebuild()
-        {
-            var vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            return vh;
-        }
 
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
@@ -337,28 +272,6 @@ namespace UnityEngine.UI
 
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
 
-        /// <summary>Nothing is drawn, so a cross-fade takes its end value at once.</summary>
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-            Color c = color;
-            if (useRGB)
-            {
-                c.r = targetColor.r;
-                c.g = targetColor.g;
-                c.b = targetColor.b;
-            }
-            if (useAlpha)
-            {
-                c.a = targetColor.a;
-            }
-            color = c;
-        }
-
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
             Color c = color;
@@ -367,12 +280,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
-
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
-        public bool isMaskingGraphic { get; set; }
     }
 
     public class Text : MaskableGraphic
@@ -416,7 +325,6 @@ namespace UnityEngine.UI
 
         public TextGenerator cachedTextGenerator { get { return m_Generator ?? (m_Generator = new TextGenerator()); } }
         public TextGenerator cachedTextGeneratorForLayout { get { return m_LayoutGenerator ?? (m_LayoutGenerator = new TextGenerator()); } }
-        public override Texture mainTexture { get { return null; } }
 
         public float pixelsPerUnit
         {
@@ -475,11 +383,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual float minWidth { get { return 0f; } }
-        public virtual float minHeight { get { return 0f; } }
-        public virtual float flexibleWidth { get { return -1f; } }
-        public virtual float flexibleHeight { get { return -1f; } }
-
         public virtual float preferredWidth
         {
             get { return cachedTextGeneratorForLayout.GetPreferredWidth(m_Text, GetGenerationSettings(Vector2.zero)) / pixelsPerUnit; }
@@ -500,40 +403,14 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-        public enum OriginHorizontal { Left, Right }
-        public enum OriginVertical { Bottom, Top }
-        public enum Origin360 { Bottom, Right, Top, Left }
 
         private Sprite m_Sprite;
-        private Sprite m_OverrideSprite;
         private float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; SetAllDirty(); } }
-        public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; SetAllDirty(); } }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public bool fillCenter { get; set; } = true;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); SetVerticesDirty(); } }
         public bool preserveAspect { get; set; }
-        public float alphaHitTestMinimumThreshold { get; set; }
-        public bool useSpriteMesh { get; set; }
-        public float pixelsPerUnitMultiplier { get; set; } = 1f;
-        public bool hasBorder { get { return false; } }
-        public float pixelsPerUnit { get { return 1f; } }
-        public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
-
-        public override void SetNativeSize()
-        {
-            Sprite s = overrideSprite;
-            if (s != null && rectTransform != null)
-            {
-                rectTransform.anchorMax = rectTransform.anchorMin;
-                rectTransform.sizeDelta = new Vector2(s.rect.width, s.rect.height);
-            }
-        }
     }
 
     public class RawImage : MaskableGraphic
@@ -542,15 +419,5 @@ namespace UnityEngine.UI
 
         public Texture texture { get { return m_Texture; } set { m_Texture = value; SetVerticesDirty(); } }
         public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public override Texture mainTexture { get { return m_Texture; } }
-
-        public override void SetNativeSize()
-        {
-            if (m_Texture != null && rectTransform != null)
-            {
-                rectTransform.anchorMax = rectTransform.anchorMin;
-                rectTransform.sizeDelta = new Vector2(m_Texture.width * uvRect.width, m_Texture.height * uvRect.height);
-            }
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode, GUI, GUIStyle, GUIStyleState, GUIContent,
+// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode, GUI, GUIStyle, GUIStyleState,
 // Event (Unity engine). Input reads the state the host's input (Engine.Click/Key/Swipe in
 // EngineInput.cs) sets for the current frame; with no host input there is no touch, no key and the
 // mouse rests at the screen centre. GUI draws nothing (Label does nothing, Button returns false).
@@ -22,7 +22,6 @@ namespace UnityEngine
         public float pressure { get; set; }
         public float maximumPossiblePressure { get; set; }
         public TouchType type { get; set; }
-        public float radius { get; set; }
     }
 
     public enum KeyCode
@@ -56,16 +55,7 @@ namespace UnityEngine
         internal static readonly List<Touch> s_Touches = new List<Touch>();
         internal static Vector3? s_MousePosition;
 
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool touchSupported { get { return true; } }
-        public static bool mousePresent { get { return true; } }
-        public static bool compensateSensors { get; set; } = true;
-        public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
         public static string inputString { get; internal set; } = "";
-        public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         public static Vector3 mousePosition
         {
@@ -73,7 +63,6 @@ namespace UnityEngine
         }
 
         public static int touchCount { get { return s_Touches.Count; } }
-        public static Touch[] touches { get { return s_Touches.ToArray(); } }
 
         public static Touch GetTouch(int index)
         {
@@ -87,18 +76,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-        public static void ResetInputAxes() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); }
 
         /// <summary>Unity's key names: "a", "1", "[1]" (keypad), "escape", "space", "return", "enter",
         /// "up", "left shift", "f1", "mouse 0"... An unknown name throws as in Unity.</summary>
@@ -140,18 +121,6 @@ namespace UnityEngine
         }
     }
 
-    public class GUIContent
-    {
-        public string text = "";
-        public Texture image;
-        public string tooltip = "";
-        public static GUIContent none { get { return new GUIContent(); } }
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
-        public GUIContent(Texture image) { this.image = image; }
-        public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-    }
-
     public class GUIStyleState
     {
         public Texture2D background { get; set; }
@@ -161,47 +130,23 @@ namespace UnityEngine
     public class GUIStyle
     {
         public GUIStyleState normal { get; set; } = new GUIStyleState();
-        public GUIStyleState hover { get; set; } = new GUIStyleState();
         public GUIStyleState active { get; set; } = new GUIStyleState();
         public Font font { get; set; }
         public int fontSize { get; set; }
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool wordWrap { get; set; }
-        public bool richText { get; set; } = true;
-        public RectOffset padding { get; set; } = new RectOffset();
-        public RectOffset margin { get; set; } = new RectOffset();
         public string name { get; set; } = "";
         public static GUIStyle none { get { return new GUIStyle(); } }
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) { normal = other.normal; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap; richText = other.richText; } }
-        public Vector2 CalcSize(GUIContent content) { return new Vector2((content?.text ?? "").Length * Math.Max(fontSize, 12) * 0.55f, Math.Max(fontSize, 12) * 1.15f); }
     }
 
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
-        public static int depth { get; set; }
-        public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static void DrawTexture(Rect position, Texture image) { }
         public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-        public static bool Button(Rect position, GUIContent content) { return false; }
-        public static string TextField(Rect position, string text) { return text; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
     }
 
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
-
-    [Flags]
-    public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4, Command = 8, Numeric = 16, CapsLock = 32, FunctionKey = 64 }
 
     public sealed class Event
     {
@@ -209,18 +154,6 @@ namespace UnityEngine
         public static Event current { get { return s_Current; } set { s_Current = value ?? new Event(); } }
 
         public EventType type { get; set; } = EventType.Layout;
-        public Vector2 mousePosition { get; set; }
-        public Vector2 delta { get; set; }
         public int button { get; set; }
-        public int clickCount { get; set; }
-        public KeyCode keyCode { get; set; }
-        public char character { get; set; }
-        public EventModifiers modifiers { get; set; }
-        public bool shift { get { return (modifiers & EventModifiers.Shift) != 0; } }
-        public bool control { get { return (modifiers & EventModifiers.Control) != 0; } }
-        public bool alt { get { return (modifiers & EventModifiers.Alt) != 0; } }
-        public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type >= EventType.MouseDown && type <= EventType.MouseDrag; } }
-        public void Use() { type = EventType.Used; }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI layout and canvas parts (Unity engine): LayoutElement, LayoutGroup,
-// Horizontal/Vertical/GridLayoutGroup, ContentSizeFitter, AspectRatioFitter, LayoutRebuilder,
-// LayoutUtility, Mask, RectMask2D, CanvasScaler, GraphicRaycaster, and UnityEngine.Canvas, CanvasGroup,
-// RectOffset, RenderMode. Layout is real but plain: each LateUpdate (or LayoutRebuilder.Force...)
+// Horizontal/VerticalLayoutGroup, ContentSizeFitter, AspectRatioFitter, LayoutRebuilder,
+// LayoutUtility, Mask, CanvasScaler, GraphicRaycaster, and UnityEngine.Canvas, CanvasGroup,
+// RectOffset, RenderMode. Layout is real but plain: each LateUpdate
 // a horizontal/vertical group places its active children one after another from its padding with
 // its spacing and alignment, each at its preferred size (LayoutElement, Text, a nested group, else its
 // current size); a ContentSizeFitter set to PreferredSize sizes its object to that. A CanvasScaler in
@@ -15,9 +15,6 @@ namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
-    [Flags]
-    public enum AdditionalCanvasShaderChannels { None = 0, TexCoord1 = 1, TexCoord2 = 2, TexCoord3 = 4, Normal = 8, Tangent = 16 }
-
     [Serializable]
     public class RectOffset
     {
@@ -27,7 +24,6 @@ namespace UnityEngine
         public int bottom;
 
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
         public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
         public override string ToString() { return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")"; }
@@ -54,18 +50,8 @@ namespace UnityEngine
             }
         }
         public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
-        public bool overrideSorting { get; set; }
-        public bool pixelPerfect { get; set; }
-        public float planeDistance { get; set; } = 100f;
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int renderOrder { get { return sortingOrder; } }
         public Camera worldCamera { get; set; }
-        public AdditionalCanvasShaderChannels additionalShaderChannels { get; set; }
-        public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
-        public static void ForceUpdateCanvases() { UI.LayoutRebuilder.RebuildAll(); }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -73,21 +59,12 @@ namespace UnityEngine
         private float m_Alpha = 1f;
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 }
 
 namespace UnityEngine.UI
 {
-    public interface ILayoutElement
-    {
-        float minWidth { get; }
-        float preferredWidth { get; }
-        float minHeight { get; }
-        float preferredHeight { get; }
-    }
-
     public class LayoutElement : UIBehaviour
     {
         public bool ignoreLayout { get; set; }
@@ -95,9 +72,6 @@ namespace UnityEngine.UI
         public float minHeight { get; set; } = -1f;
         public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
-        public float flexibleWidth { get; set; } = -1f;
-        public float flexibleHeight { get; set; } = -1f;
-        public int layoutPriority { get; set; } = 1;
     }
 
     public static class LayoutUtility
@@ -128,9 +102,6 @@ namespace UnityEngine.UI
             }
             return axis == 0 ? rect.rect.width : rect.rect.height;
         }
-
-        public static float GetPreferredWidth(RectTransform rect) { return GetPreferredSize(rect, 0); }
-        public static float GetPreferredHeight(RectTransform rect) { return GetPreferredSize(rect, 1); }
     }
 
     public abstract class LayoutGroup : UIBehaviour
@@ -158,11 +129,6 @@ namespace UnityEngine.UI
         internal abstract float GetPreferred(int axis);
         public abstract void SetLayout();
 
-        public virtual void SetLayoutHorizontal() { SetLayout(); }
-        public virtual void SetLayoutVertical() { SetLayout(); }
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
-
         private void LateUpdate() { LayoutRebuilder.Rebuild(rectTransform); }
 
         // Where along an axis a block of the given size starts inside the padded area.
@@ -183,8 +149,6 @@ namespace UnityEngine.UI
         public bool childForceExpandHeight = true;
         public bool childControlWidth = true;
         public bool childControlHeight = true;
-        public bool childScaleWidth;
-        public bool childScaleHeight;
         public bool reverseArrangement;
 
         protected abstract int MainAxis { get; }
@@ -251,54 +215,6 @@ namespace UnityEngine.UI
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
         protected override int MainAxis { get { return 1; } }
-    }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-
-        public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing = Vector2.zero;
-        public Corner startCorner;
-        public Axis startAxis;
-        public Constraint constraint;
-        public int constraintCount = 2;
-
-        private int Columns(int count)
-        {
-            if (constraint == Constraint.FixedColumnCount)
-            {
-                return Math.Max(1, constraintCount);
-            }
-            if (constraint == Constraint.FixedRowCount)
-            {
-                return Math.Max(1, (count + constraintCount - 1) / Math.Max(1, constraintCount));
-            }
-            float width = rectTransform.rect.width - padding.horizontal + spacing.x;
-            return Math.Max(1, (int)(width / (cellSize.x + spacing.x)));
-        }
-
-        internal override float GetPreferred(int axis)
-        {
-            int n = Children().Count, cols = Columns(n), rows = (n + cols - 1) / cols;
-            return axis == 0
-                ? padding.horizontal + cols * cellSize.x + Math.Max(0, cols - 1) * spacing.x
-                : padding.vertical + rows * cellSize.y + Math.Max(0, rows - 1) * spacing.y;
-        }
-
-        public override void SetLayout()
-        {
-            List<RectTransform> children = Children();
-            int cols = Columns(children.Count);
-            for (int i = 0; i < children.Count; i++)
-            {
-                int col = i % cols, row = i / cols;
-                children[i].SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, padding.left + col * (cellSize.x + spacing.x), cellSize.x);
-                children[i].SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, padding.top + row * (cellSize.y + spacing.y), cellSize.y);
-            }
-        }
     }
 
     public class ContentSizeFitter : UIBehaviour
@@ -380,25 +296,6 @@ namespace UnityEngine.UI
 
     public static class LayoutRebuilder
     {
-        /// <summary>Lays out the groups at and below the rect (children first) and fits its sizes.</summary>
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-            if (layoutRoot == null)
-            {
-                return;
-            }
-            foreach (Transform child in layoutRoot)
-            {
-                if (child is RectTransform rt && child.gameObject.activeInHierarchy)
-                {
-                    ForceRebuildLayoutImmediate(rt);
-                }
-            }
-            Rebuild(layoutRoot);
-        }
-
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-
         internal static void Rebuild(RectTransform rt)
         {
             if (rt == null)
@@ -416,49 +313,22 @@ namespace UnityEngine.UI
                 group.SetLayout();
             }
         }
-
-        internal static void RebuildAll()
-        {
-            foreach (Canvas c in Object.FindObjectsOfType<Canvas>())
-            {
-                if (c.isRootCanvas)
-                {
-                    ForceRebuildLayoutImmediate(c.transform as RectTransform);
-                }
-            }
-        }
     }
 
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic { get; set; } = true;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual bool MaskEnabled() { return IsActive() && GetComponent<Graphic>() != null; }
-    }
-
-    public class RectMask2D : UIBehaviour
-    {
-        public Vector4 padding { get; set; }
-        public Vector2Int softness { get; set; }
-        public Rect canvasRect { get { var rt = transform as RectTransform; return rt != null ? rt.rect : new Rect(); } }
     }
 
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
-        public enum Unit { Centimeters, Millimeters, Inches, Points, Picas }
 
         public ScaleMode uiScaleMode { get; set; }
-        public float referencePixelsPerUnit { get; set; } = 100f;
         public float scaleFactor { get; set; } = 1f;
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
         public ScreenMatchMode screenMatchMode { get; set; }
         public float matchWidthOrHeight { get; set; }
-        public Unit physicalUnit { get; set; } = Unit.Points;
-        public float fallbackScreenDPI { get; set; } = 96f;
-        public float defaultSpriteDPI { get; set; } = 96f;
-        public float dynamicPixelsPerUnit { get; set; } = 1f;
 
         protected override void OnEnable() { Handle(); }
         private void Update() { Handle(); }
@@ -500,10 +370,6 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : BaseRaycaster
     {
-        public enum BlockingObjects { None, TwoD, ThreeD, All }
-
-        public bool ignoreReversedGraphics { get; set; } = true;
-        public BlockingObjects blockingObjects { get; set; }
         public override Camera eventCamera
         {
             get
