@@ -16,7 +16,7 @@ namespace Tests
     /// the host's input, as its typed commands drive them, against the in-process server stand-in.
     /// </summary>
     [Collection("Server")]
-    public class PlayerTests : EngineTest
+    public partial class PlayerTests : EngineTest
     {
         const string Card = "3f9a1c2003024d6e9b1a0000000c0302", Globe = "3f9a1c2000014d6e9b1a000000001001";
 
