@@ -16,14 +16,23 @@ public static class AppScene
         camera.tag = "MainCamera";
 
         // Managers first, so their Awake has set Default/Instance before the pages ask for them.
-        // The planet the scan pages show: its AR and image models, and the container of its locations.
-        GameObject planet = new GameObject("Planet");
+        // The planet rig the scan pages show, as the scripts find it: PlanetTarget/Moon_basic in front
+        // of the AR camera, its AR and image models, the planets and sun around it, the galaxy
+        // backdrop, the mesh ball and the container of its locations.
+        camera.transform.position = Vector3.zero;
+        GameObject target = new GameObject("PlanetTarget");
+        target.transform.position = new Vector3(0, 0, 300);
+        GameObject planet = Child(target, "Moon_basic");
         new GameObject("LocationContainer").transform.SetParent(planet.transform, false);
         GameObject planets = Inactive("PlanetManager");
         PlanetManager planetManager = planets.AddComponent<PlanetManager>();
+        planetManager.PlanetTarget = target;
         planetManager.PlanetGameObject = planet;
-        planetManager.PlanetGameObjectAR = Child(planet, "PlanetAR", typeof(MeshRenderer), typeof(Animator));
-        planetManager.PlanetGameObjectIMG = Child(planet, "PlanetIMG", typeof(MeshRenderer), typeof(Animator));
+        planetManager.PlanetGameObjectAR = Child(planet, "Moon_basic_objectar", typeof(MeshRenderer), typeof(Animator), typeof(PlanetARLight));
+        planetManager.PlanetGameObjectIMG = Child(planet, "Moon_basic_img", typeof(MeshRenderer), typeof(Animator), typeof(ImageARLight));
+        planetManager.PlanetMesh = Child(planet, "PlanetMesh", typeof(MeshRenderer));
+        planetManager.galaxyenvGameObject = OtherPlanets(planet, planetManager.PlanetGameObjectAR);
+        planet.AddComponent<TouchPlanet>().enabled = false;
         planets.SetActive(true);
         GameObject viewer = new GameObject("LocationViewer");
         GameObject locations = Inactive("LocationManager");
@@ -63,7 +72,7 @@ public static class AppScene
     /// <summary>ARManager with its dataset loader and EnvARManager, linked before their Awake reads them.</summary>
     internal static void AddARManager(GameObject camera)
     {
-        GameObject ar = Inactive("ARManager");
+        GameObject ar = Inactive("Managers");
         GameObject dataSets = Inactive("ObjectMarkerDataSetLoader");
         dataSets.AddComponent<ObjectMarkerDataSetLoader>().ARManagerObj = ar;
         GameObject envAr = Inactive("EnvARManager");
@@ -76,10 +85,51 @@ public static class AppScene
         envAr.SetActive(true);
     }
 
+    /// <summary>
+    /// The galaxy around the planet: galaxy_env_paraset fades its first two children and the
+    /// renderers it is linked to; PlanetsSateliteSun on the same object places the sun and the
+    /// satellites and turns the atmospheres on.
+    /// </summary>
+    static GameObject OtherPlanets(GameObject planet, GameObject moonAR)
+    {
+        GameObject other = Inactive("OtherPlanets");
+        other.transform.SetParent(planet.transform, false);
+        other.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        Child(other, "stars", typeof(MeshRenderer));
+        Child(other, "sun_glow", typeof(MeshRenderer));
+        galaxy_env_paraset env = other.AddComponent<galaxy_env_paraset>();
+        env.galaxy_env_animatorCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        env.Moon_basci_objectAR = moonAR;
+        env.sun = Child(other, "sun", typeof(MeshRenderer));
+        env.sun_ray = Child(other, "sun_ray", typeof(MeshRenderer));
+        env.saturn_shadow = Child(other, "saturn_shadow", typeof(MeshRenderer));
+        env.saturn_ring = Child(other, "saturn_ring", typeof(MeshRenderer));
+        env.uranus_ring = Child(other, "uranus_ring", typeof(MeshRenderer));
+        env.satelite_shape = new GameObject[0];
+        PlanetsSateliteSun sun = other.AddComponent<PlanetsSateliteSun>();
+        sun.SunTrans = env.sun.transform;
+        sun.SateLite_TransformManager = Child(other, "SateLites").transform;
+        sun.SateLitesTrans = Inactive("SateLite");
+        Child(sun.SateLitesTrans, "Shape", typeof(MeshRenderer));
+        sun.earth_cloud = env.earth_cloud = Child(other, "earth_cloud", typeof(MeshRenderer));
+        sun.earth_atmosphere = env.earth_atmosphere = Child(other, "earth_atmosphere", typeof(MeshRenderer));
+        sun.venus_atmosphere = env.venus_atmosphere = Child(other, "venus_atmosphere", typeof(MeshRenderer));
+        sun.satrun_env = Child(other, "satrun_env");
+        sun.Uranus_env = Child(other, "Uranus_env");
+        sun.earth = sun.moon = sun.satelite = sun.Io = sun.Charon = sun.Triton = new Material((Shader)null);
+        other.SetActive(true);
+        return other;
+    }
+
+    /// <summary>A child with the components; a renderer gets a blank material, as the scene's art would give it.</summary>
     internal static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
         GameObject go = new GameObject(name, components);
         go.transform.SetParent(parent.transform, false);
+        if (go.GetComponent<Renderer>() != null)
+        {
+            go.GetComponent<Renderer>().sharedMaterial = new Material((Shader)null);
+        }
         return go;
     }
 

@@ -436,7 +436,7 @@ public class PlanetManager : MonoBehaviour
 		UpdateTransform();
 	}
 
-	private void UpdateTransform()
+	public void UpdateTransform()
 	{
 		PlanetGameObject.transform.rotation = this.GetRotation();
 		PlanetGameObject.transform.localScale = this.GetScale();
@@ -542,7 +542,7 @@ public class PlanetManager : MonoBehaviour
 		UpdateTransform();
 	}
 
-	private void refreshData()
+	public void refreshData()
 	{
 		Tx = options.Translate.X;
 		Ty = options.Translate.Y;

@@ -83,6 +83,12 @@ public class UIScan : TTUIPage
 	void Enable(string name)
 	{
 		FactoryService.Default.SetupMarker(name);
+		// The tuning buttons move this point's option: its pose is read in and applied to the moon. A
+		// point missing from the saved options starts from the globe's default for it.
+		PlanetManager.Default.options = FactoryService.Default.Current.MarkerOptions.Options.Find(o => o.Name == name)
+			?? DordeZo.Model.EntityMarkerOptions.ModelEmpty.Options.Find(o => o.Name == name);
+		PlanetManager.Default.refreshData();
+		PlanetManager.Default.UpdateTransform();
 	}
 
 	void SaveOptions()

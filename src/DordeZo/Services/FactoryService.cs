@@ -70,6 +70,7 @@ namespace DordeZo.Services
             mCurrent = entity;
 
             EntityService.Default.SetCurrentEntity(entity);
+            ScanViewController.Default._scanTarget = entity.PlanetKey;
 
             ARManager.Instance.DestroyAllMarkerDataSet();
             

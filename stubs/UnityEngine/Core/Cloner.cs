@@ -3,7 +3,8 @@
 // Fields copied: for the project's own classes, what Unity serializes (public or [SerializeField], not
 // [NonSerialized]/static/readonly/delegate; classes must be [Serializable]); for engine and plug-in
 // stand-ins, every field but delegates. Plain data (arrays, lists, dictionaries, serializable classes)
-// is copied deeply; delegates and UnityEvent listeners are not copied.
+// is copied deeply; delegates and UnityEvent runtime listeners are not copied, a UnityEvent's persistent
+// calls (wired in the view) are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -181,6 +182,7 @@ namespace UnityEngine
             {
                 object e = Activator.CreateInstance(t, true);
                 map[v] = e;
+                ((Events.UnityEventBase)e).calls = (List<Events.PersistentCall>)Clone(((Events.UnityEventBase)v).calls, map);
                 return e;
             }
             if (t.IsGenericType && (t.GetGenericTypeDefinition() == typeof(List<>) || t.GetGenericTypeDefinition() == typeof(Dictionary<,>)))

@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle, AssetBundleRequest, Caching and
 // Hash128 (Unity engine). A bundle is a zip (System.IO.Compression) of files named after their
 // assets: `<asset>.prefab` (view JSON, built by core's ViewLoader into a GameObject), `.png`/`.jpg`
-// (Texture2D through LoadImage; a Sprite or a Material holding it when asked for those types), and
-// text files (`.json`, `.txt`, `.xml`, `.bytes`, ...) as TextAsset. Assets are found by name without
+// (Texture2D through LoadImage; a Sprite or a Material holding it when asked for those types; LoadAllAssets
+// gives the Texture2D and its Sprite, as for a texture imported as a sprite), `.mat` (a Material, its
+// JSON {"name":..,"mainTexture":..} naming an image of the bundle when it holds one), and text files (`.json`, `.txt`, `.xml`, `.bytes`, ...) as TextAsset. Assets are found by name without
 // extension, file name or full path, case-insensitively, and each is made once per bundle.
 // Loads finish at once (the *Request objects are already done). Caching keeps downloaded bundles on
 // disk under Application.temporaryCachePath/UnityCache/<sha1 of the url>/<hash>.
@@ -90,6 +91,10 @@ namespace UnityEngine
                 {
                     all.Add(o);
                 }
+                if (o is Texture2D)
+                {
+                    all.Add(Make(e, typeof(Sprite)));
+                }
             }
             return all.ToArray();
         }
@@ -146,6 +151,10 @@ namespace UnityEngine
             {
                 kind = type == typeof(Sprite) ? "sprite" : type == typeof(Material) ? "material" : "texture";
             }
+            else if (ext == ".mat")
+            {
+                kind = "material";
+            }
             else
             {
                 kind = "text";
@@ -179,6 +188,15 @@ namespace UnityEngine
             if (kind == "text")
             {
                 return new TextAsset(entry.Value);
+            }
+            if (Path.GetExtension(entry.Key).ToLowerInvariant() == ".mat")
+            {
+                var material = new Material(Shader.Find("Standard"));
+                foreach (var e in Find((string)JObject.Parse(Encoding.UTF8.GetString(entry.Value))["mainTexture"]))
+                {
+                    material.mainTexture = material.mainTexture ?? (e.Key == entry.Key ? null : Make(e, typeof(Texture2D)) as Texture2D);
+                }
+                return material;
             }
             var tex = new Texture2D(2, 2);
             if (!tex.LoadImage(entry.Value))
