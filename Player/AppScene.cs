@@ -32,7 +32,7 @@ public static class AppScene
         planetManager.PlanetGameObjectIMG = Child(planet, "Moon_basic_img", typeof(MeshRenderer), typeof(Animator), typeof(ImageARLight));
         planetManager.PlanetMesh = Child(planet, "PlanetMesh", typeof(MeshRenderer));
         planetManager.galaxyenvGameObject = OtherPlanets(planet, planetManager.PlanetGameObjectAR);
-        planet.AddComponent<TouchPlanet>().enabled = false;
+        planet.AddComponent<TouchPlanet>();
         planets.SetActive(true);
         GameObject viewer = new GameObject("LocationViewer");
         GameObject locations = Inactive("LocationManager");

@@ -46,7 +46,7 @@ public class PlanetManager : MonoBehaviour
 	public GameObject PlanetGameObjectAR;
 	public GameObject galaxyenvGameObject;
 	public GameObject PlanetMesh;
-	public MarkerOption options;
+	public MarkerOption options = EntityDefaultOptions.DefaultEmptyOption;
 
 	/// <summary>
 	/// Translation in target-scale units. UpdateTransform divides it by PlanetTarget's local x

@@ -173,6 +173,9 @@ namespace Tests
         static void NewProcess()
         {
             Set(typeof(ToolbarItemFactory), "_instance", null);
+            Set(typeof(ScanViewController), "_instance", null);
+            Set(typeof(ProductListHelper), "lastLoader", null);
+            Set(typeof(ProductListHelper), "lastSceneObjs", null);
             ProductListHelper.VirtualEntityList.Clear();
             Set(typeof(OptionsService), "_instance", null);
             Set(typeof(FontService), "_instance", null);
