@@ -176,6 +176,7 @@ namespace Tests
             Set(typeof(ScanViewController), "_instance", null);
             Set(typeof(ProductListHelper), "lastLoader", null);
             Set(typeof(ProductListHelper), "lastSceneObjs", null);
+            Set(typeof(AssetLoaderCache), "_instance", null);
             ProductListHelper.VirtualEntityList.Clear();
             Set(typeof(OptionsService), "_instance", null);
             Set(typeof(FontService), "_instance", null);
