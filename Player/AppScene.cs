@@ -16,12 +16,12 @@ public static class AppScene
         camera.tag = "MainCamera";
 
         // Managers first, so their Awake has set Default/Instance before the pages ask for them.
-        // The planet rig the scan pages show, as the scripts find it: PlanetTarget/Moon_basic in front
-        // of the AR camera, its AR and image models, the planets and sun around it, the galaxy
-        // backdrop, the mesh ball and the container of its locations.
-        camera.transform.position = Vector3.zero;
+        // The planet rig the scan pages show, as the scripts find it: PlanetTarget/Moon_basic at the
+        // world's centre (the tracked target, as Vuforia centres the world on it) with the AR camera
+        // in front, its AR and image models, the planets and sun around it, the galaxy backdrop, the
+        // mesh ball and the container of its locations.
+        camera.transform.position = new Vector3(0, 0, -300);
         GameObject target = new GameObject("PlanetTarget");
-        target.transform.position = new Vector3(0, 0, 300);
         GameObject planet = Child(target, "Moon_basic");
         new GameObject("LocationContainer").transform.SetParent(planet.transform, false);
         GameObject planets = Inactive("PlanetManager");

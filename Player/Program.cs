@@ -1,6 +1,7 @@
-// The start: plays the Unity player's part (see ../shared/DESIGN.md). Sets the stand-in's paths,
-// builds the app scene (or the factory tool's with --factory), runs frames in real time and passes
-// the commands typed on stdin to the stand-in's input between frames.
+// The start: plays the Unity player's part (see ../shared/DESIGN.md). Sets the stand-in's paths and
+// the Android channel (--channel NAME, none by default), builds the app scene (or the factory tool's
+// with --factory), runs frames in real time and passes the commands typed on stdin to the stand-in's
+// input between frames.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -17,6 +18,11 @@ public static class Program
     {
         Engine.DataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
         Engine.PersistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
+        int channel = Array.IndexOf(args, "--channel");
+        if (channel >= 0 && channel + 1 < args.Length)
+        {
+            Engine.Channel = args[channel + 1];
+        }
         if (Array.IndexOf(args, "--factory") >= 0)
         {
             FactoryScene.Build();

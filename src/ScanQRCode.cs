@@ -104,14 +104,9 @@ public class ScanQRCode : MonoBehaviour
     {
         var reader = new BarcodeReader();
 
-        // Decoding runs on a pool thread, so its result is only logged and never reaches the
-        // caller.
-        ThreadPool.QueueUserWorkItem(_ =>
-        {
-            Result data = reader.Decode(colors, width, height);
-            if (data != null) Debug.Log("QR:" + data.Text);
-        });
-        // This always returns null, so the id-extraction branch in Scan never runs.
-        return null;
+        // Decoding runs on the calling thread and returns the code's text, or null when the frame
+        // shows no code.
+        Result data = reader.Decode(colors, width, height);
+        return data != null ? data.Text : null;
     }
 }

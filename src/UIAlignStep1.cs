@@ -135,7 +135,7 @@ public class UIAlignStep1 : TTUIPage {
             PlanetManager.Default.ChangeStatus(status.HideMeshBall());
         }
         // 暂停定位
-        StartCoroutine(LocationManager.Default.viewer.Hide());
+        UnityMainThreadDispatcher.Instance().StartCoroutine(LocationManager.Default.viewer.Hide());
 
         // Both alignment steps set the same count of 2.
         AlignmentController.SetLocationCount(2);

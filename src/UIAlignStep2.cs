@@ -35,9 +35,9 @@ public class UIAlignStep2 : TTUIPage {
         // The AR moon is restored before saving and moving on, so the next screen shows the model
         // rather than the mesh ball.
         hideAmendBall();
-        // The save runs as a coroutine, so Next runs at once without waiting for the save to
-        // finish.
-        StartCoroutine(commit());
+        // The save runs as a coroutine on the dispatcher, so Next closes this page at once without
+        // stopping the save.
+        UnityMainThreadDispatcher.Instance().StartCoroutine(commit());
         AlignmentController.Default.Next();
     }
 
@@ -158,7 +158,7 @@ public class UIAlignStep2 : TTUIPage {
         }
 
         // 暂停定位
-        StartCoroutine(LocationManager.Default.viewer.Hide());
+        UnityMainThreadDispatcher.Instance().StartCoroutine(LocationManager.Default.viewer.Hide());
         AlignmentController.SetLocationCount(2);
             }
 

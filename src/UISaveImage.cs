@@ -162,9 +162,8 @@ public class UISaveImage : TTUIPage
             {
                 return;
             }
-            // The file name comes from the scan controller's current target, not from this page's
-            // target, so it can differ from the downloaded image.
-            var isMoon = ArDisplayObjectService.GetDataByKey(ScanViewController.Default.ScanTarget).key == "imgMoon";
+            // The file name comes from this page's target, the poster that was downloaded.
+            var isMoon = ArDisplayObjectService.GetDataByKey(target.PlanetKey).key == "imgMoon";
             string imgName = isMoon ? "moon.jpg" : "cassini.jpg";
             using (var ssi = new AndroidJavaClass("com.cyvevik.api.SystemInterface"))
             {

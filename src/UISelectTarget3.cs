@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Home page: the user's globes and cards in a swipe list (SelectTargetTableViewController on the
 /// view), over the bottom bar that leads to the shop and the settings. A row opens the scan of its
-/// entity, the "new" row opens the QR scan to bind a product, and a row's delete item unbinds it.
+/// entity (a poster row its poster page first), the "new" row opens the QR scan to bind a product,
+/// and a row's delete item unbinds it.
 /// </summary>
 public class UISelectTarget3 : TTUIPage
 {
@@ -70,8 +71,17 @@ public class UISelectTarget3 : TTUIPage
         });
     }
 
+    /// <summary>
+    /// An image entry (the moon and Cassini posters) opens its poster page, which saves the poster
+    /// or goes on to its scan; every other entry goes to its scan.
+    /// </summary>
     public void gotoNext(PlanetEntity planet)
     {
+        if (planet != null && PlanetKeys.IsImage(planet.PlanetKey))
+        {
+            UITransitionMask.Transition(() => ShowPage<UISaveImage>(planet));
+            return;
+        }
         StartCoroutine(gotoNextAsync(planet));
     }
 

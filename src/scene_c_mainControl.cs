@@ -420,6 +420,7 @@ public class scene_c_mainControl : MonoBehaviour {
     public void scene_d_signin_signinbutton_do() {
         string username = scene_d_signin_username_inputFieldText_Get.GetComponent<InputField>().text;
         string userpassword = scene_d_signin_userpassword_inputFieldText_Get.GetComponent<InputField>().text;
+        currentUserAuthorizedTokenInformation_Get.GetComponent<User_manager_control>().userSigninDo(username, userpassword);
 
         scene_d_signin_warning_bg_image_Get.GetComponent<Animator>().SetInteger("scene_d_signin_warning_bg_judge", 0);
         scene_d_signup_wrongname_bg_image_Get.GetComponent<Animator>().SetInteger("scene_d_signup_wrongname_bg_image_judge", 0);
@@ -447,6 +448,7 @@ public class scene_c_mainControl : MonoBehaviour {
     public void scene_d_signin_signupbutton_do() {
         string username = scene_d_signin_username_inputFieldText_Get.GetComponent<InputField>().text;
         string userpassword = scene_d_signin_userpassword_inputFieldText_Get.GetComponent<InputField>().text;
+        currentUserAuthorizedTokenInformation_Get.GetComponent<User_manager_control>().UserRegisterStart(username, userpassword);
         scene_d_signin_warning_bg_image_Get.GetComponent<Animator>().SetInteger("scene_d_signin_warning_bg_judge", 0);
         scene_d_signup_wrongname_bg_image_Get.GetComponent<Animator>().SetInteger("scene_d_signup_wrongname_bg_image_judge", 0);
     }
@@ -476,6 +478,7 @@ public class scene_c_mainControl : MonoBehaviour {
     //信息界面出现
     public void scene_d_forgotPassword_sendEmailInfo_UI_On() {
         string useremail = scene_d_signin_forgotPassword_inputFieldText_Get.GetComponent<InputField>().text;
+        currentUserAuthorizedTokenInformation_Get.GetComponent<User_manager_control>().UserForgotPassword(useremail);
         scene_d_forgotPassword_sendEmailInfo_image_Get.SetActive(true);
         scene_d_forgotPassword_sendEmailInfo_image_Get.GetComponent<Animator>().SetInteger("scene_d_forgotPassword_sendEmailInfo_image_judge",1);
         scene_d_forgotPassword_sendEmail_image_button_Get.SetActive(false);

@@ -62,5 +62,7 @@ namespace UnityEngine.StandIn
         public static SystemLanguage Language { get; set; } = SystemLanguage.English;
         /// <summary>Application.version (default "1.0.0").</summary>
         public static string Version { get; set; } = "1.0.0";
+        /// <summary>The Android channel (ChannelConstants.UmengChannel through the Java bridge); default none.</summary>
+        public static string Channel { get; set; }
     }
 }

@@ -1,9 +1,14 @@
 // Stand-in for UnityEngine.AndroidJavaObject, AndroidJavaClass, AndroidJNIHelper, AndroidJNI, jvalue
-// (Unity engine). The platform is Linux, so there is no Java VM: constructing and disposing work, every
-// call does nothing and returns default (null, 0, IntPtr.Zero). The project calls these without a
-// platform check (UmengBridge page views on every page, ChannelBridge, saving images on "Android"), so
-// they return default instead of throwing, letting those pages run on.
+// (Unity engine). The platform is Linux, so there is no Java VM: constructing and disposing work, and a
+// call returns default (null, 0, IntPtr.Zero), except the app's own Java members, which do their work
+// here: com.cyvevik.api.SystemInterface.GetImageStorePath (the gallery's folder: Pictures under the
+// persistent path, created), SendRefreshImageStore (prints its arguments) and the static
+// com.cyvevik.lib.constant.ChannelConstants.UmengChannel (Engine.Channel, the channel the host starts
+// with). The project calls these without a platform check (UmengBridge page views on every page,
+// ChannelBridge, saving images on "Android"), so the others return default instead of throwing.
 using System;
+using System.IO;
+using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
@@ -19,9 +24,28 @@ namespace UnityEngine
 
         internal string className { get; }
 
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        const string SystemInterface = "com.cyvevik.api.SystemInterface";
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            if (className == SystemInterface && methodName == "SendRefreshImageStore")
+                Console.WriteLine("[SystemInterface.SendRefreshImageStore] " + string.Join(", ", args));
+        }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            if (className == SystemInterface && methodName == "GetImageStorePath")
+                return (T)(object)Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Pictures")).FullName;
+            return default(T);
+        }
+
+        public T GetStatic<T>(string fieldName)
+        {
+            if (className == "com.cyvevik.lib.constant.ChannelConstants" && fieldName == "UmengChannel")
+                return (T)(object)Engine.Channel;
+            return default(T);
+        }
+
         public IntPtr GetRawObject() { return IntPtr.Zero; }
         public IntPtr GetRawClass() { return IntPtr.Zero; }
         public void Dispose() { }
