@@ -12,7 +12,7 @@ public class PackStateToolbarItem : ToolbarItemBase, IToolbarItemLoadable
     {
         base.init(obj);
 
-        var btn = component.GetComponentInChildren<ToggleButtonImage>();
+        var btn = component.GetComponentInChildren<ToggleButtonImage>(true);
         btn.OnClick = (on) =>
         {
             callClick(on);
@@ -25,7 +25,8 @@ public class PackStateToolbarItem : ToolbarItemBase, IToolbarItemLoadable
     /// </summary>
     public void SetState(bool on)
     {
-        var btn = component.GetComponentInChildren<ToggleButtonImage>();
+        // Inactive children too: the pooled item is still inactive when the page sets its state.
+        var btn = component.GetComponentInChildren<ToggleButtonImage>(true);
         btn.SetOn(on, false);
     }
 
