@@ -12,7 +12,7 @@ public class PackStateToolbarItem : ToolbarItemBase, IToolbarItemLoadable
     {
         base.init(obj);
 
-        var btn = component.GetComponentInChildren<ToggleButtonImage>(true);
+        var btn = component.GetComponentInChildren<ToggleButtonImage>();
         btn.OnClick = (on) =>
         {
             callClick(on);
