@@ -16,12 +16,12 @@ public static class AppScene
         camera.tag = "MainCamera";
 
         // Managers first, so their Awake has set Default/Instance before the pages ask for them.
-        // The planet rig the scan pages show, as the scripts find it: PlanetTarget/Moon_basic in front
-        // of the AR camera, its AR and image models, the planets and sun around it, the galaxy
-        // backdrop, the mesh ball and the container of its locations.
-        camera.transform.position = Vector3.zero;
+        // The planet rig the scan pages show, as the scripts find it: PlanetTarget/Moon_basic at the
+        // origin (where the scan page puts it back on leaving) in front of the AR camera, its AR and
+        // image models, the planets and sun around it, the galaxy backdrop, the mesh ball and the
+        // container of its locations.
+        camera.transform.position = new Vector3(0, 0, -300);
         GameObject target = new GameObject("PlanetTarget");
-        target.transform.position = new Vector3(0, 0, 300);
         GameObject planet = Child(target, "Moon_basic");
         new GameObject("LocationContainer").transform.SetParent(planet.transform, false);
         GameObject planets = Inactive("PlanetManager");
@@ -34,14 +34,11 @@ public static class AppScene
         planetManager.galaxyenvGameObject = OtherPlanets(planet, planetManager.PlanetGameObjectAR);
         planet.AddComponent<TouchPlanet>();
         planets.SetActive(true);
-        GameObject viewer = new GameObject("LocationViewer");
         GameObject locations = Inactive("LocationManager");
         LocationManager location = locations.AddComponent<LocationManager>();
         location.PlanetObject = planet;
         location.ViewCameraObject = camera;
-        location.viewer = viewer.AddComponent<LocationViewer>();
-        location.PointInfoPreFab = new GameObject("LocationPointer");
-        location.PointInfoPreFab.SetActive(false);
+        AddLocationViews(location);
         locations.SetActive(true);
 
         GameObject assets = Inactive("AssetsLoadManager2");
@@ -83,6 +80,31 @@ public static class AppScene
         ar.SetActive(true);
         dataSets.SetActive(true);
         envAr.SetActive(true);
+    }
+
+    /// <summary>
+    /// The location pointer and the viewer, views (location/) that their code needs whole before their
+    /// Awake: the pointer (a Collider for taps, the four type icons blank sprites) and the viewer with
+    /// its ring (item, display and line prefabs, the item's image and video panels, the curves).
+    /// </summary>
+    static void AddLocationViews(LocationManager location)
+    {
+        GameObject viewer = Object.Instantiate((GameObject)Resources.Load("location/LocationViewer"));
+        viewer.name = "LocationViewer";
+        location.viewer = viewer.GetComponent<LocationViewer>();
+        location.PointInfoPreFab = (GameObject)Resources.Load("location/LocationPointer");
+        LocationPointer pointer = location.PointInfoPreFab.GetComponent<LocationPointer>();
+        pointer.imgTerrain = Blank("terrain");
+        pointer.imgSpacecraft = Blank("spacecraft");
+        pointer.imgAnimation = Blank("animation");
+        pointer.imgModel = Blank("model");
+    }
+
+    static Sprite Blank(string name)
+    {
+        Sprite sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        sprite.name = name;
+        return sprite;
     }
 
     /// <summary>

@@ -157,6 +157,7 @@ public class LocationManager : MonoBehaviour
     {
         viewer.HideImmediately();
         clearAllLocations();
+        LocationsService.Default.RefreshFource();
         LocationContainer.SetActive(false);
     }
 

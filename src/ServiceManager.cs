@@ -47,7 +47,7 @@ public class ServiceManager : MonoBehaviour
 		}
 
 		//开始请求地理分布的下载图片信息
-		if ((LocationsService.Default.AttachmentAssetState != ServiceState.Succeed || LocationsService.Default.AttachmentAssetStateHasError) && !locationAttachmentFlag)
+		if ((LocationsService.Default.AttachmentAssetState != ServiceState.Finished || LocationsService.Default.AttachmentAssetStateHasError) && !locationAttachmentFlag)
 		{
 			StartCoroutine(getLocationAttachments());
 			locationAttachmentFlag = true;

@@ -571,6 +571,10 @@ namespace DordeZo.Services
             {
                 return true;
             }
+            else if (type == LocationManager.LocationType.Terrain)
+            {
+                return !location.IsHistory;
+            }
             else if(type == LocationManager.LocationType.Spacecraft)
             {
                 return location.IsHistory;

@@ -1,7 +1,8 @@
 // Host side of the engine stand-in (not Unity API), UI part: the user's input. It stands in for the
 // finger, the keyboard and Unity's StandaloneInputModule, which turn presses into pointer events.
 //   Click(GameObject|string)  pointer enter, down, up, click sent now as the input module sends them
-//                             (down/click bubble to the nearest ancestor that handles them), and a tap in
+//                             (down/click bubble to the nearest ancestor that handles them), OnMouseDown,
+//                             OnMouseUp, OnMouseUpAsButton to an object with a Collider, and a tap in
 //                             Input over the next two frames (touch Began + mouse down, then Ended + up).
 //   Type(string, string)      an InputField: focus, each character through onValidateInput and
 //                             characterLimit (the first replaces the old text), then focus leaves
@@ -385,10 +386,25 @@ namespace UnityEngine.StandIn
             PointerEventData ped = NewPointer(go, pos);
             PointerDown(ped, go);
             PointerUp(ped, go);
+            MouseOnCollider(go);
             AtFrame(1, () => SetTouch(TouchPhase.Began, pos, Vector2.zero));
             AtFrame(2, () => SetTouch(TouchPhase.Ended, pos, Vector2.zero));
             ReleasePointerLater(3);
             return true;
+        }
+
+        // Unity sends these to the scripts of the collider under the pointer (press, release, and release
+        // over the one pressed).
+        private static void MouseOnCollider(GameObject go)
+        {
+            Collider c = go.GetComponent<Collider>();
+            if (c == null || !c.enabled)
+            {
+                return;
+            }
+            go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Taps the visible object with that name or path; false if there is none.</summary>
@@ -571,7 +587,7 @@ namespace UnityEngine.StandIn
 
         /// <summary>The visible UI, one line each: "button Path "label"", "field Path "text"",
         /// "toggle Path on|off "label"", "dropdown Path "shown" [a|b]", "slider Path 0.5 [0..1]",
-        /// "text Path "text"", "clickable Path" (other pointer handlers, EventTrigger).</summary>
+        /// "text Path "text"", "clickable Path" (other pointer handlers, EventTrigger, a Collider).</summary>
         public static string DescribeUI()
         {
             var sb = new StringBuilder();
@@ -615,7 +631,7 @@ namespace UnityEngine.StandIn
                 {
                     line = "button " + path + LabelOf(go) + (button.IsInteractable() ? "" : " (disabled)");
                 }
-                else if (ExecuteEvents.CanHandleEvent<IPointerClickHandler>(go) || ExecuteEvents.CanHandleEvent<IPointerDownHandler>(go))
+                else if (ExecuteEvents.CanHandleEvent<IPointerClickHandler>(go) || ExecuteEvents.CanHandleEvent<IPointerDownHandler>(go) || go.GetComponent<Collider>() != null)
                 {
                     line = "clickable " + path + LabelOf(go);
                 }
