@@ -42,5 +42,28 @@ namespace Tests
             RunUntil(() => Engine.FindVisible("TxtTitleLeft") == null && Engine.FindVisible("ToggleButtonImage") == null);
             Assert.Equal(0, footprint.astroMan.GetComponent<Animator>().GetInteger("AstronMan_fade_control"));
         }
+
+        [Fact]
+        public void LunarNotebookShowsTheNotebookLocationsAfterTheIntroAndAPointerOpensItsMaskAndTerrain()
+        {
+            OpenScan("3f9a1c2009024d6e9b1a0000000c0902");
+            Engine.Track("notebooklunar_card");
+            RunUntil(() => LunarNotebookManager.Default.GetComponentInChildren<notebook_scene_animControl>().moon_basic_rotateRun);
+            Assert.True(Engine.Click("moon_basic"));
+            RunUntil(() => Engine.FindVisible("LocationPointer(Clone)") != null);
+            Assert.Equal("Kepler", Engine.FindVisible("LocationPointer(Clone)").GetComponentInChildren<Text>().text);
+
+            Assert.True(Engine.Click("LocationPointer(Clone)"));
+            RunUntil(() => Engine.FindVisible("UILocationViewMask/BtnClose") != null);
+            Assert.Equal("Named after Johannes Kepler.", Engine.FindVisible("TxtContent").GetComponent<Text>().text);
+            GameObject terrain = LunarNotebookManager.Default.GetComponentInChildren<notebook_scene_animControl>().notebook_scene_CurrentTerriain;
+            Assert.Equal("notebook_terrain_kepler", terrain.name);
+            Assert.True(terrain.activeInHierarchy);
+            Assert.Equal(1, terrain.GetComponent<Animator>().GetInteger("notebook_scene_terriain_notebook_judge"));
+
+            Assert.True(Engine.Click("BtnClose"));
+            RunUntil(() => Engine.FindVisible("UILocationViewMask") == null && Engine.FindVisible("LocationPointer(Clone)") != null);
+            Assert.Equal(0, terrain.GetComponent<Animator>().GetInteger("notebook_scene_terriain_notebook_judge"));
+        }
     }
 }
