@@ -14,11 +14,8 @@ namespace Tests
         public void MoonGlobeShowsTheLocationPointersOpensOneInTheViewerAndSwitchesTheType()
         {
             const string globe = "3f9a1c2000024d6e9b1a000000001002";
-            Bind(globe);
-            StartApp();
-            RunUntil(() => Row(globe) != null && AssetsLoadManager2.Default.IsComplete(globe), 20);
-            Assert.True(Engine.Click(Row(globe).planetCell.gameObject));
-            RunUntil(() => Engine.FindVisible("BtnHelp") != null, 20);
+            OpenScan(globe);
+            RunUntil(() => Engine.FindVisible("BtnHelp") != null);
             Engine.Track("up");
             RunUntil(() => Pointers().Contains("Tycho") && Pointers().Length == 3);
 

@@ -10,16 +10,6 @@ namespace Tests
     /// code, their rows open their own scan pages and scene bundles.</summary>
     public partial class PlayerTests
     {
-        /// <summary>Binds the entity, starts the app and taps its row once its assets are loaded.</summary>
-        void OpenScan(string id)
-        {
-            Bind(id);
-            StartApp();
-            RunUntil(() => Row(id) != null && AssetsLoadManager2.Default.IsComplete(id), 20);
-            Assert.True(Engine.Click(Row(id).planetCell.gameObject));
-            RunUntil(() => Engine.FindVisible("BtnBack") != null && ScanViewController.Default.View != null && ScanViewController.Default.View.isActive(), 20);
-        }
-
         [Fact]
         public void FootprintShowsTheAstronautAndItsInfoOnTrackThePackTogglesTheInfoAndLoseHidesThem()
         {

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using DordeZo;
 using UnityEngine.StandIn;
@@ -29,22 +28,19 @@ namespace Tests
         public void OnTheQuantumChannelTheUpdateDialogShowsAndItsOkOpensTheLastBuild()
         {
             Engine.Channel = "Quantum";
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
+            string printed;
             try
             {
                 StartApp();
                 RunUntil(() => Engine.FindVisible("UIMessageDialog/BtnOk") != null);
                 Assert.Equal(TextService.TxtById(70), Engine.FindVisible("UIMessageDialog/TxtTitle").GetComponent<Text>().text);
-                Console.SetOut(output);
-                Assert.True(Engine.Click("UIMessageDialog/BtnOk"));
+                printed = Printed(() => Assert.True(Engine.Click("UIMessageDialog/BtnOk")));
             }
             finally
             {
-                Console.SetOut(console);
                 Engine.Channel = null;
             }
-            Assert.Contains("[Application.OpenURL] " + Settings.Default.DordeZoHost + "/api/lastbuild/0-0/", output.ToString());
+            Assert.Contains("[Application.OpenURL] " + Settings.Default.DordeZoHost + "/api/lastbuild/0-0/", printed);
         }
     }
 }

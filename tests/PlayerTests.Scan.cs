@@ -19,11 +19,8 @@ namespace Tests
         public void GlobeScanShowsThePlanetViewOnTrackSwitchesTheStarsAndGoesBackOnLose()
         {
             const string globe = "3f9a1c2000024d6e9b1a000000001002";
-            Bind(globe);
-            StartApp();
-            RunUntil(() => Row(globe) != null && AssetsLoadManager2.Default.IsComplete(globe), 20);
-            Assert.True(Engine.Click(Row(globe).planetCell.gameObject));
-            RunUntil(() => Engine.FindVisible("UIScanModelMask2") != null && Engine.FindVisible("BtnHelp") != null, 20);
+            OpenScan(globe);
+            RunUntil(() => Engine.FindVisible("UIScanModelMask2") != null && Engine.FindVisible("BtnHelp") != null);
 
             Engine.Track("up");
             RunUntil(() => Engine.FindVisible("UIShowModelMask") != null && Engine.FindVisible("OnOffSwitch") != null);
@@ -68,11 +65,8 @@ namespace Tests
         public void AligningACardSavesItsPoseWhichTheNextTrackApplies()
         {
             const string card = "3f9a1c2008014d6e9b1a0000000c0801";
-            Bind(card);
-            StartApp();
-            RunUntil(() => Row(card) != null && AssetsLoadManager2.Default.IsComplete(card), 20);
-            Assert.True(Engine.Click(Row(card).planetCell.gameObject));
-            RunUntil(() => Engine.FindVisible("UIScanCardMask2") != null, 20);
+            OpenScan(card);
+            RunUntil(() => Engine.FindVisible("UIScanCardMask2") != null);
             Engine.Track("moon08_card");
             RunUntil(() => Engine.FindVisible("UIAlignStep1/BtnNext") != null);
             Assert.True(Engine.Click("BtnNext"));
@@ -95,23 +89,6 @@ namespace Tests
             PlanetManager.Default.Ty = 0;
             Engine.Track("moon08_card");
             RunUntil(() => PlanetManager.Default.Ty == aligned.y);
-        }
-
-        /// <summary>What the action prints on the console.</summary>
-        static string Printed(System.Action action)
-        {
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
         }
     }
 }

@@ -111,18 +111,7 @@ namespace Tests
         public void ShopOnTheBottomBarOpensTheShopUrl()
         {
             StartApp();
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                Assert.True(Engine.Click("BtnShop"));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("[Application.OpenURL] http://shop.example/getit?lang=en", output.ToString());
+            Assert.Contains("[Application.OpenURL] http://shop.example/getit?lang=en", Printed(() => Assert.True(Engine.Click("BtnShop"))));
         }
 
         [Fact]
@@ -227,6 +216,33 @@ namespace Tests
         {
             return UnityEngine.Object.FindObjectsOfType<SelectTargetCell>().FirstOrDefault(c => c.planetCell.gameObject.activeInHierarchy
                 && c.cellData is SelectTargetData d && d.planet != null && d.planet.Id == id);
+        }
+
+        /// <summary>Binds the entity, starts the app and taps its row once its assets are loaded.</summary>
+        void OpenScan(string id)
+        {
+            Bind(id);
+            StartApp();
+            RunUntil(() => Row(id) != null && AssetsLoadManager2.Default.IsComplete(id), 20);
+            Assert.True(Engine.Click(Row(id).planetCell.gameObject));
+            RunUntil(() => Engine.FindVisible("BtnBack") != null && ScanViewController.Default.View != null && ScanViewController.Default.View.isActive(), 20);
+        }
+
+        /// <summary>What the action prints on the console.</summary>
+        static string Printed(System.Action action)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
 
         /// <summary>The ids the server lists for this device.</summary>
