@@ -40,6 +40,8 @@ public static class AppScene
         location.ViewCameraObject = camera;
         AddLocationViews(location);
         locations.SetActive(true);
+        // The earth notebook's landmarks come from this pool, its prefab a view (Image, name text, a click trigger).
+        new GameObject("LandmarkFactory").AddComponent<LandmarkFactory>().prefab = ((GameObject)Resources.Load("prefabs/Landmark")).GetComponent<Landmark>();
 
         GameObject assets = Inactive("AssetsLoadManager2");
         AssetsLoadManager2 loader = assets.AddComponent<AssetsLoadManager2>();
