@@ -1,9 +1,10 @@
 // Stand-in for UnityEngine.AssetBundle, AssetBundleRequest, Caching and
 // Hash128 (Unity engine). A bundle is a zip (System.IO.Compression) of files named after their
 // assets: `<asset>.prefab` (view JSON, built by core's ViewLoader into a GameObject), `.png`/`.jpg`
-// (Texture2D through LoadImage; a Sprite or a Material holding it when asked for those types; LoadAllAssets
-// gives the Texture2D and its Sprite, as for a texture imported as a sprite), `.mat` (a Material, its
-// JSON {"name":..,"mainTexture":..} naming an image of the bundle when it holds one), and text files (`.json`, `.txt`, `.xml`, `.bytes`, ...) as TextAsset. Assets are found by name without
+// (Texture2D through LoadImage; a Sprite or a Material holding it when asked for those types;
+// LoadAllAssets gives the Texture2D and its Sprite, as for a texture imported as a sprite), `.mat` (a
+// Material, its JSON {"name":..,"mainTexture":..} naming an image of the bundle when it holds one), and
+// text files (`.json`, `.txt`, `.xml`, `.bytes`, ...) as TextAsset. Assets are found by name without
 // extension, file name or full path, case-insensitively, and each is made once per bundle.
 // Loads finish at once (the *Request objects are already done). Caching keeps downloaded bundles on
 // disk under Application.temporaryCachePath/UnityCache/<sha1 of the url>/<hash>.
@@ -153,7 +154,7 @@ namespace UnityEngine
             }
             else if (ext == ".mat")
             {
-                kind = "material";
+                kind = "mat";
             }
             else
             {
@@ -189,14 +190,11 @@ namespace UnityEngine
             {
                 return new TextAsset(entry.Value);
             }
-            if (Path.GetExtension(entry.Key).ToLowerInvariant() == ".mat")
+            if (kind == "mat")
             {
-                var material = new Material(Shader.Find("Standard"));
-                foreach (var e in Find((string)JObject.Parse(Encoding.UTF8.GetString(entry.Value))["mainTexture"]))
-                {
-                    material.mainTexture = material.mainTexture ?? (e.Key == entry.Key ? null : Make(e, typeof(Texture2D)) as Texture2D);
-                }
-                return material;
+                // The texture it names, if the bundle holds one (the material's own file may share the name).
+                var image = Find((string)JObject.Parse(Encoding.UTF8.GetString(entry.Value))["mainTexture"]).Find(e => e.Key != entry.Key);
+                return new Material(Shader.Find("Standard")) { mainTexture = image.Key == null ? null : Make(image, typeof(Texture2D)) as Texture2D };
             }
             var tex = new Texture2D(2, 2);
             if (!tex.LoadImage(entry.Value))
