@@ -126,10 +126,10 @@ public class AssetsLoadManager : MonoBehaviour
     /// <param name="planet"></param>
     public void SetCurrentEntity(PlanetEntity planet)
     {
-        // Loading is stopped only when the location key changes; setting the same key again keeps
-        // any running download. Stop also clears currentPlanet, so it is set again on the next
-        // line.
-        if (currentPlanet != null && currentPlanet.PlanetKey != planet.PlanetKey) Stop();
+        // Loading is stopped when the location key changes or a download task is still tracked;
+        // setting the same key again then restarts the load. Stop also clears currentPlanet, so it
+        // is set again on the next line.
+        if (currentPlanet != null && (currentPlanet.PlanetKey != planet.PlanetKey || currentDownloadTask != null)) Stop();
         currentPlanet = planet;
 
         var arData = ArDisplayObjectService.GetDataByKey(planet.PlanetKey);
