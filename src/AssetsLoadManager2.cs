@@ -207,7 +207,7 @@ public class AssetsLoadManager2 : MonoBehaviour {
                 !PlanetKeys.IsEnvAR(p.Planet.PlanetKey) &&
                 !planets.Exists(i => i.Id == p.Planet.Id);
         completeList.RemoveAll(removePlanets);
-        loadingList.RemoveAll(removePlanets);
+        currentDownloadCount -= loadingList.RemoveAll(removePlanets);
         waitingList.RemoveAll(removePlanets);
     }
 
