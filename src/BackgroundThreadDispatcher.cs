@@ -47,8 +47,15 @@ class BackgroundThreadDispatcher
         {
             while (_executionQueue.Count > 0)
             {
-                // An exception thrown by an action is not caught here, so it ends the thread.
-                _executionQueue.Dequeue().Invoke();
+                // An exception thrown by an action is caught here, so the thread keeps running.
+                try
+                {
+                    _executionQueue.Dequeue().Invoke();
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e);
+                }
             }
         }
     }
