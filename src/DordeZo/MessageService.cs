@@ -10,6 +10,8 @@ namespace DordeZo
         /// Only one viewer is held at a time, and each registration replaces the previous one.
         /// </summary>
         private static Action<string, MessageType, Action> MessageViewer;
+
+        private static int shownVersion;
         
         public static void Error(string message) { Message(message, MessageType.Error, null); }
 
@@ -39,8 +41,9 @@ namespace DordeZo
 
         private static IEnumerator DelayAndClose()
         {
+            int version = shownVersion;
             yield return new WaitForSeconds(2f);
-            TTUIPage.ClosePage<UIMessager>();
+            if (version == shownVersion) TTUIPage.ClosePage<UIMessager>();
         }
 
         /// <summary>
@@ -51,6 +54,7 @@ namespace DordeZo
         {
             RegistorMessageViewer((content, type, cb) =>
             {
+                shownVersion++;
                 var msg = new UIMessager.Message()
                 {
                     Content = content,
@@ -81,8 +85,8 @@ namespace DordeZo
                         msg.ShowMask = true;
                         break;
                     default:
-                        // The two-second timer is not tied to this message. It closes whatever
-                        // UIMessager page is open when it fires.
+                        // The two-second timer is tied to this message. It closes the page only
+                        // if no other message has been shown since.
                         UnityMainThreadDispatcher.Instance().StartCoroutine(DelayAndClose());
                         break;
                 }
@@ -126,6 +130,7 @@ namespace DordeZo
                     },
                 }
             };
+            shownVersion++;
             TTUIPage.ShowPage<UIMessager>(msg);
         }
     }
