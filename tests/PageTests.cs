@@ -26,8 +26,11 @@ namespace Tests
             Assert.Null(Engine.FindVisible("UISelectTarget3"));
             Assert.NotNull(Engine.FindVisible("UIBottomBar"));
 
+            // A message without buttons closes itself after two seconds, but not a dialog shown after it.
+            MessageService2.Success("Saved", "", null, null, "", "");
             bool ok = false;
             MessageService2.Confirm("Unbind?", "", () => ok = true, null, "Yes", "No");
+            Engine.RunFor(3);
             Assert.NotNull(Engine.FindVisible("UIMessageDialog"));
             Assert.NotNull(Engine.FindVisible("UISettings"));
             Assert.True(Engine.Click("UIMessageDialog/BtnOk"));

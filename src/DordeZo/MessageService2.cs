@@ -11,6 +11,7 @@ namespace DordeZo
 public class MessageService2 {
 	// 如果没有定义onOk 和 onCancel 就显示一个倒数2s关闭的弹窗
 	private const int AutoCloseDelay = 2;
+	private static Coroutine autoCloseRoutine;
 	
 	public static void Success(string title = "", string content = "", Action onOk = null, Action onCancel = null,
 		string ok = null, string cancel = null) {
@@ -63,8 +64,12 @@ public class MessageService2 {
 		// gave no action.
 		TTUIPage.ShowPage<UIMessageDialog>(data);
 
+		if (autoCloseRoutine != null) {
+			UnityMainThreadDispatcher.Instance().StopCoroutine(autoCloseRoutine);
+			autoCloseRoutine = null;
+		}
 		if (!isShowDouble) {
-			UnityMainThreadDispatcher.Instance().StartCoroutine(delayClose());
+			autoCloseRoutine = UnityMainThreadDispatcher.Instance().StartCoroutine(delayClose());
 		}
 	}
 
