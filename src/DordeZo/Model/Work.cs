@@ -186,23 +186,25 @@ namespace DordeZo.Model
                 Action readTask = null;
                 readTask = delegate
                 {
-                    stream.BeginRead(tempBytes, 0, tempBytes.Length, delegate(System.IAsyncResult result)
+                    stream.BeginRead(tempBytes, 0, Math.Min(tempBytes.Length, length - offset), delegate(System.IAsyncResult result)
                     {
                         var readLength = stream.EndRead(result);
 
-                        // The copy fails when a chunk would run past length, since bytes holds
-                        // exactly length entries.
+                        // Each read asks for no more than the bytes still missing, so the copy
+                        // stays within bytes.
                         Array.Copy(tempBytes, 0, bytes, offset, readLength);
                         offset += readLength;
 
-                        // A zero-length read, which means end of stream, still calls readTask
-                        // again if the data is short.
+                        // A zero-length read, which means end of stream, rejects the work if the
+                        // data is short.
                         if (offset >= length)
                         {
                             logger.LogMessage(DateTime.Now.Ticks + " : End Read ");
                             task.Resolve(bytes);
                         }
                             
+                        else if (readLength == 0)
+                            task.Reject(new EndOfStreamException());
                         else
                             readTask();
                     }, stream);
@@ -236,11 +238,19 @@ namespace DordeZo.Model
                 logger.LogMessage("Start Req T: " + DateTime.Now.Ticks);
 				request.BeginGetResponse(delegate(System.IAsyncResult result)
 				{
-                    // A failure in EndGetResponse here throws on the callback thread and never
-                    // rejects the task.
+                    // A failure in EndGetResponse here rejects the task.
                     if (result.IsCompleted == true)
 					{
-					    var response = request.EndGetResponse(result);
+					    WebResponse response;
+					    try
+					    {
+					        response = request.EndGetResponse(result);
+					    }
+					    catch (Exception ex)
+					    {
+					        task.Reject(ex);
+					        return;
+					    }
 					    logger.LogMessage("End Res T: " + DateTime.Now.Ticks);
 					    task.Resolve(response);
 					}
