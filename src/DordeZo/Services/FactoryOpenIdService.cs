@@ -16,8 +16,8 @@ namespace DordeZo.Services
     {
         public static readonly FactoryOpenIdService Default = new FactoryOpenIdService();
         /// <summary>
-        /// This flag is never reset, so after a failed fetch the getter does not start another
-        /// fetch on its own.
+        /// This flag is cleared when a fetch ends, so after a failed fetch the getter can start
+        /// another fetch.
         /// </summary>
         private bool mCreatingTokenStarted;
         protected ReactiveProperty<OpenIdTokenResult> mFactoryTokens;
@@ -50,9 +50,8 @@ namespace DordeZo.Services
         {
             if (mCreatingTokenStarted)
             {
-                // A second caller waits for the first fetch, and it waits forever if every attempt
-                // fails.
-                yield return new WaitUntil(() => mFactoryTokens.Value != null);
+                // A second caller waits for the first fetch to store a token or to end.
+                yield return new WaitUntil(() => mFactoryTokens.Value != null || !mCreatingTokenStarted);
                 yield break;
             }
 
@@ -63,6 +62,8 @@ namespace DordeZo.Services
             {
                 yield return CreateAppToken();
             }
+
+            mCreatingTokenStarted = false;
         }
 
 
