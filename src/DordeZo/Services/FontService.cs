@@ -102,7 +102,7 @@ namespace DordeZo.Services{
 				var fonnames = allfont.Where(n => n == name);
 				if(fonnames.Any()) {
 					string fontname = null;
-					var styledFont = fonnames.Where(n => n == fn);
+					var styledFont = allfont.Where(n => n == fn);
 					if(styledFont.Any())
 						fontname = styledFont.First();
 					else
@@ -141,7 +141,7 @@ namespace DordeZo.Services{
 					break;
 			}
 			string expected_style = styleStr;
-			return GetFont(null, expected_style);
+			return GetFont(name, expected_style);
 		}
 
 		private Font defaultFontCache = null;
