@@ -103,7 +103,11 @@ namespace DordeZo.Services{
         public void SaveImageMarker(string planetKey) {
             _DownloadWork = ImageService.Default.GetTextureFrom(Url(planetKey), false, false);
 			
-            saveToAndroid(planetKey);
+            if (Application.platform == RuntimePlatform.IPhonePlayer) {
+                saveToIOS(planetKey);
+            } else {
+                saveToAndroid(planetKey);
+            }
         }
     }
 }
