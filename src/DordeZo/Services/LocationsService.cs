@@ -248,6 +248,7 @@ namespace DordeZo.Services
                             {
                                 checkList = new List<LocationAttachmentAsset>();
                                 attachmentCheckAssetDict[planet] = checkList;
+                                isHave = true;
                             }
 
                             checkList.Add(new LocationAttachmentAsset
@@ -559,7 +560,7 @@ namespace DordeZo.Services
             var list3 = list2.Where(i => isOnFace(i));
             var list4 = list3.Where(i => inViewport(LocationToViewport(i)));
             var list5 = list4.OrderByDescending(i => locationWeight(i));
-            var list6 = list5.Take((int)MaxCountFilter).ToList();
+            var list6 = list5.Take(MaxCountFilter ?? 0).ToList();
 
             LocationsVisiable.Value = list6;
         }
