@@ -519,14 +519,19 @@ namespace DordeZo
 
         /// <summary>
         /// The progress page appears only after UnCombine returns, and WaitUntil waits for Succeed
-        /// with no timeout, so a failed unlink leaves the progress page open. The entity is deleted
+        /// or Failed; a failed unlink closes the progress page without deleting. The entity is deleted
         /// after the unlink succeeds.
         /// </summary>
         private IEnumerator unbind(PlanetEntity entity)
         {
             yield return Services.PlanetService.Default.UnCombine(entity.Id);
             TTUIPage.ShowPage<UIProgress>();
-            yield return new WaitUntil(() => { return Services.PlanetService.Default.UnCombineState == ServiceState.Succeed; });
+            yield return new WaitUntil(() => { var state = Services.PlanetService.Default.UnCombineState; return state == ServiceState.Succeed || state == ServiceState.Failed; });
+            if (Services.PlanetService.Default.UnCombineState == ServiceState.Failed)
+            {
+                TTUIPage.ClosePage<UIProgress>();
+                yield break;
+            }
             yield return Services.EntityService.Default.DeletaEntity(entity);
             TTUIPage.ClosePage<UIProgress>();
         }
