@@ -59,9 +59,11 @@ namespace DordeZo
                     {
                         // With overWrite false an entry whose file already exists is left alone;
                         // otherwise it is written.
-                        if ((File.Exists(strDirectory + directoryName + fileName) && overWrite == true) == true || (File.Exists(strDirectory + directoryName + fileName) == false))
+                        string filePath = Path.Combine(strDirectory, pathToZip);
+                        if ((File.Exists(filePath) && overWrite == true) == true || (File.Exists(filePath) == false))
                         {
-                            using (FileStream streamWriter = File.Create(strDirectory + fileName))
+                            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+                            using (FileStream streamWriter = File.Create(filePath))
                             {
                                 int size = 2048;
                                 byte[] data = new byte[2048];
