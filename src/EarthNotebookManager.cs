@@ -266,9 +266,13 @@ public class EarthNotebookManager : MonoBehaviour {
     private void fillTextContent(LocationView location) {
         var attachments = location.Attachments;
         var textAttach = attachments.Find(i => i.UrlType == LocationView.DetailType.Text);
+        if (textAttach == null) {
+            maskUI.strTitle = location.Name;
+            maskUI.strContent = string.Empty;
+            return;
+        }
 
-        // Uses the location name when the text attachment has no title. Find returns null when
-        // there is no Text attachment.
+        // Uses the location name when the text attachment has no title.
         if (string.IsNullOrEmpty(textAttach.Title)) {
             textAttach.Title = location.Name;
         }
