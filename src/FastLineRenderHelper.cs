@@ -12,6 +12,7 @@ public static class FastLineRenderHelper {
             // For example, index 20000 becomes entry 80000, which is in list 1.
             index *= 4;
             var list_index = index / 65000;
+            index %= 65000;
             var colors =lineRender.colorsLists[list_index];
 
             colors[index++] = clr;
