@@ -153,8 +153,8 @@ public class LunarNotebookManager : MonoBehaviour
     {
         locationPointerList.ForEach(l =>
         {
-            // Destroys the LocationPointer component, not its GameObject.
-            Destroy(l);
+            // Destroys the whole marker GameObject, not only its LocationPointer component.
+            Destroy(l.gameObject);
         });
 
         locationPointerList.Clear();

@@ -54,6 +54,11 @@ namespace Tests
             Assert.True(Engine.Click("BtnClose"));
             RunUntil(() => Engine.FindVisible("UILocationViewMask") == null && Engine.FindVisible("LocationPointer(Clone)") != null);
             Assert.Equal(0, terrain.GetComponent<Animator>().GetInteger("notebook_scene_terriain_notebook_judge"));
+
+            // Back takes the pointers away whole, so the next visit does not pile new ones on them.
+            Transform pointers = Engine.FindVisible("LocationPointer(Clone)").transform.parent;
+            Assert.True(Engine.Click("BtnBack"));
+            RunUntil(() => pointers.childCount == 0);
         }
     }
 }
