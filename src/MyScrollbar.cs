@@ -28,8 +28,8 @@ public class MyScrollbar : MonoBehaviour
             CanvasScaler canvas = GetComponentInParent<CanvasScaler>();
             if (canvas != null && canvas.screenMatchMode == CanvasScaler.ScreenMatchMode.MatchWidthOrHeight)
             {
-                float cw = canvas.referenceResolution.x;
-                float cs = (canvas.transform as RectTransform).rect.width;
+                float cw = (canvas.transform as RectTransform).rect.width;
+                float cs = Screen.width;
                 return cw / cs;
             }
             else
