@@ -39,8 +39,8 @@ public class ObjectMarkerDataSetLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false when no dataset exists at the path or its Load fails, but a dataset whose Load
-    /// failed is still cached and activated below.
+    /// Returns false when no dataset exists at the path or its Load fails; a dataset whose Load
+    /// failed is destroyed and neither cached nor activated.
     /// </summary>
     bool tryLoadDataSet(string path, VuforiaUnity.StorageType type)
     {
@@ -55,14 +55,17 @@ public class ObjectMarkerDataSetLoader : MonoBehaviour
             }
             else
             {
-                mCurrentDataSet = tracker.CreateDataSet();
+                DataSet newDataSet = tracker.CreateDataSet();
                 // Load the dataset from the given location.
-                if (!mCurrentDataSet.Load(path, type))
+                if (!newDataSet.Load(path, type))
                 {
                     Debug.LogError("Failed to load dataset!");
-                    ret = false;
+                    tracker.DestroyDataSet(newDataSet, false);
+                    mCurrentDataSet = null;
+                    return false;
                 }
 
+                mCurrentDataSet = newDataSet;
                 allDataSets[path] = mCurrentDataSet;
             }
 

@@ -122,6 +122,12 @@ namespace Vuforia
             TrackerManager.Instance.GetStateManager().LoseAll(dataSet);
             return true;
         }
+
+        /// <summary>Frees a dataset; like Vuforia, an active one must be deactivated first.</summary>
+        public bool DestroyDataSet(DataSet dataSet, bool destroyTrackables)
+        {
+            return dataSet != null && !dataSet.active;
+        }
     }
 
     public interface Trackable
