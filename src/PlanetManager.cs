@@ -610,14 +610,14 @@ public class PlanetManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves along the camera's axes in world space, then stores the world position into Tx..Tz.
-	/// UpdateTransform then applies those values as a scaled local position.
+	/// Moves along the camera's axes in world space, then stores the matching target-scale
+	/// translation into Tx..Tz. UpdateTransform then applies those values as a scaled local position.
 	/// </summary>
 	public void MoveX(float step)
 	{
 		var right = this.mainCamera.gameObject.transform.right;
 		PlanetGameObject.transform.position += right * step;
-		var pos = PlanetGameObject.transform.position;
+		var pos = localTranslation();
 		Tx = pos.x;
 		Ty = pos.y;
 		Tz = pos.z;
@@ -627,7 +627,7 @@ public class PlanetManager : MonoBehaviour
 	{
 		var up = this.mainCamera.gameObject.transform.up;
 		PlanetGameObject.transform.position += up.normalized * step;
-		var pos = PlanetGameObject.transform.position;
+		var pos = localTranslation();
 		Tx = pos.x;
 		Ty = pos.y;
 		Tz = pos.z;
@@ -637,11 +637,24 @@ public class PlanetManager : MonoBehaviour
 	{
 		var forward = this.mainCamera.gameObject.transform.forward;
 		PlanetGameObject.transform.position += forward.normalized * step;
-		var pos = PlanetGameObject.transform.position;
+		var pos = localTranslation();
 		Tx = pos.x;
 		Ty = pos.y;
 		Tz = pos.z;
 		UpdateTransform();
+	}
+
+	/// <summary>
+	/// Converts the current local position back into the target-scale translation used by UpdateTransform.
+	/// </summary>
+	private Vector3 localTranslation()
+	{
+		var pos = PlanetGameObject.transform.localPosition * this.PlanetTarget.transform.localScale.x;
+		if (ScanViewController.Default.IsEnvAR || ScanViewController.Default.IsScanImage || ScanViewController.Default.IsActivityPoster)
+		{
+			pos /= this.PlanetGameObject.transform.localScale.x / initScale;
+		}
+		return pos;
 	}
 
 	public void RotateGebainiX(float step)
