@@ -577,7 +577,7 @@
 		 52.890f,						// Mars
 		 64.490f,						// Jupiter
 		 83.540f,						// Saturn
-		 15.100f,						// Uranus
+		-15.100f,						// Uranus
 		 43.460f,						// Neptune
 		 66.540f,						// Moon
           6.160f,                        // Pluto   
@@ -849,7 +849,7 @@
         float M = M0[planet] + dM[planet] * d;
         // Used as the eccentric anomaly E in degrees, from a single step with no iteration. With e
         // = 0 it equals M, so circular orbits are exact.
-        float tempOfMagic = M + e * sind( M ) * ( 1f + e * Mathf.PI / 180f * sind( M ) );
+        float tempOfMagic = M + e * Mathf.Rad2Deg * sind( M ) * ( 1f + e * cosd( M ) );
         // Position in the orbital plane with the focus at the origin: x points toward periapsis,
         // and y is scaled by sqrt(1 - e*e).
         float xMagic = a * ( cosd( tempOfMagic ) - e );
