@@ -17,6 +17,7 @@ public class QRScanner : MonoBehaviour
     private AspectRatioFitter imageFitter;
 
     bool cameraInit;
+    bool ended;
     WebCamTexture webCamTexture;
     private BarcodeReader reader;
     /// <summary>
@@ -37,6 +38,7 @@ public class QRScanner : MonoBehaviour
 
     public void Begin()
     {
+        ended = false;
         if (webCamTexture != null)
         {
             webCamTexture.Play();
@@ -53,8 +55,8 @@ public class QRScanner : MonoBehaviour
             return;
         }
 
-        // Clearing webCamTexture makes the next Update create and start a new camera, so End only
-        // stops scanning until the next frame while this component stays enabled.
+        // Releases the camera; Update does not create a new one until Begin is called again.
+        ended = true;
         webCamTexture.Stop();
         webCamTexture = null;
 
@@ -81,6 +83,11 @@ public class QRScanner : MonoBehaviour
     {
         if (webCamTexture == null)
         {
+            if (ended)
+            {
+                return;
+            }
+
             int bakRes = 1000;
             String camName = "";
 
