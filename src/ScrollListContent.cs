@@ -98,9 +98,8 @@ public class ScrollListContent : MonoBehaviour
             CanvasScaler canvas = GetComponentInParent<CanvasScaler>();
             if (canvas != null && canvas.screenMatchMode == CanvasScaler.ScreenMatchMode.MatchWidthOrHeight)
             {
-                float cw = canvas.referenceResolution.x;
                 float cs = (canvas.transform as RectTransform).rect.width;
-                return cw / cs;
+                return cs / Screen.width;
             }
             else
             {
@@ -269,7 +268,7 @@ public class ScrollListContent : MonoBehaviour
         float deltaRollAcceleration = rollAcceleration * delta;
         // Roll stops once the next step would reverse the speed's direction, then docks on the
         // nearest element.
-        if (Mathf.Abs(rollSpeed) < Mathf.Abs(deltaRollAcceleration))
+        if (Mathf.Abs(rollSpeed) <= Mathf.Abs(deltaRollAcceleration))
         {
             onRoll = false;
             callDock();
