@@ -338,6 +338,8 @@ public class ScrollListContent1 : MonoBehaviour
     private void callMoveTo(int index)
     {
         moveToX = targetX(index);
+        onRoll = false;
+        onDock = false;
         float delta = Mathf.Abs(moveToX - ContentX);
         if (delta < 0.01f)
         {
