@@ -19,12 +19,13 @@ class StreamingAssetsLoader
     {
         CurrentData = null;
         String path = Path.Combine( Application.streamingAssetsPath, file );
+        if ( !path.Contains( "://" ) ) path = "file://" + path;
         using ( WWW www = new WWW( path ) )
         {
             // Suspends until the request finishes; the bytes must be read here, before the using
             // block disposes the request.
             yield return www;
-            byte[] data = www.bytes;
+            byte[] data = string.IsNullOrEmpty( www.error ) ? www.bytes : null;
             CurrentData = data;
         }
     }
@@ -64,10 +65,11 @@ class StreamingAssetsLoader
     private static IEnumerator _loadByWWW(string file, Action<byte[]> callback)
     {
         String path = Path.Combine( Application.streamingAssetsPath, file );
+        if ( !path.Contains( "://" ) ) path = "file://" + path;
         using ( WWW www = new WWW( path ) )
         {
             yield return www;
-            byte[] data = www.bytes;
+            byte[] data = string.IsNullOrEmpty( www.error ) ? www.bytes : null;
             if ( callback != null )
             {
                 callback( data );
