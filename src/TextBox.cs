@@ -107,6 +107,7 @@ public class TextBox : MonoBehaviour
     public float MaxSwipeActionTime = 0.25f;
 
     private bool easyOldCompatibily;
+    private bool easyOldSaved = false;
 
     private float textDockTime = 0;
     private float textDockFrom = 0;
@@ -166,7 +167,11 @@ public class TextBox : MonoBehaviour
         setContentMaskRaycastTarget(true);
         // Saves the EasyTouch UI setting so closing can restore it. UI compatibility is on only
         // when the text fits, since then it never needs to scroll.
-        easyOldCompatibily = EasyTouch.GetUIComptability();
+        if (!easyOldSaved)
+        {
+            easyOldCompatibily = EasyTouch.GetUIComptability();
+            easyOldSaved = true;
+        }
         EasyTouch.SetUICompatibily(HeightSub == 0);
         onRunAnim = false;
     }
@@ -180,6 +185,7 @@ public class TextBox : MonoBehaviour
         // Puts back the setting saved on open; if this runs before any open, the field still holds
         // false.
         EasyTouch.SetUICompatibily(easyOldCompatibily);      
+        easyOldSaved = false;
         onRunAnim = false;
     }
 
@@ -356,6 +362,11 @@ public class TextBox : MonoBehaviour
     {
         trans = GetComponent<RectTransform>();
         EasyTouch.On_SwipeEnd += EasyTouch_On_SwipeEnd;
+    }
+
+    void OnDestroy()
+    {
+        EasyTouch.On_SwipeEnd -= EasyTouch_On_SwipeEnd;
     }
 
     void EasyTouch_On_SwipeEnd(Gesture gesture)
