@@ -17,7 +17,7 @@ public class ToolbarItemFactory
 	{
 		get
 		{
-			if (_instance == null)
+			if (_instance == null || _instance.container == null)
 			{
 				_instance = new ToolbarItemFactory();
 			}
