@@ -162,7 +162,7 @@ public class TouchPlanet : MonoBehaviour {
 		var dis = Vector2.Distance (viewStartPos, viewEndPos);
 		// Drag length in viewport units: a tenth of the screen gives 50.
 		deltaSpeed = dis * 500;
-		distance = Vector2.Distance (gesture.pickedObject.transform.position, pickCamera.transform.position);		
+		distance = Vector3.Distance (gesture.pickedObject.transform.position, pickCamera.transform.position);		
 	}
 
 	void EasyTouch_On_TouchUp(Gesture gesture)
