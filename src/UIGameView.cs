@@ -107,6 +107,10 @@ public class UIGameView : TTUIPage
     private void Update()
     {
         var game = data as QuestionGame;
+        if (game == null)
+        {
+            return;
+        }
         // Below half of TotalTime the display changes to the Time2 label.
         if (game.RemainTime < QuestionGame.TotalTime / 2f)
         {
