@@ -26,6 +26,7 @@ public class UIHelpWebView : TTUIPage
     private Slider sliderProgress;
     private bool isShow = false;
     private bool isHomePage = true;
+    private bool isWebViewInited = false;
 
     private string HelpApi
     {
@@ -62,8 +63,8 @@ public class UIHelpWebView : TTUIPage
         var handler = go.GetComponent<UIUpdateDelegate>();
         handler.OnUpdate += OnUpdate;
         
-        // The web view is created once per Awake and parented to the view area; the native view
-        // itself is positioned by the margins set in Refresh.
+        // The web view is created here, and again by each later Refresh, parented to the view
+        // area; the native view itself is positioned by the margins set in Refresh.
         webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
         webViewObject.transform.SetParent(area);
     }
@@ -143,6 +144,14 @@ public class UIHelpWebView : TTUIPage
         var scale = Screen.height / totalHeight;
         var screenTopMargin = totalTop * scale;
         var screenBottomMargin = totalBottom * scale;
+        // Each visit gets a new web view with its own history; destroying the one before releases
+        // its native view instead of leaving it behind a second Init.
+        if (isWebViewInited)
+        {
+            GameObject.Destroy(webViewObject.gameObject);
+            webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
+            webViewObject.transform.SetParent(area);
+        }
         webViewObject.Init(
             msg =>
             {
@@ -156,6 +165,7 @@ public class UIHelpWebView : TTUIPage
             msg =>
             {
             },true);
+        isWebViewInited = true;
         webViewObject.SetMargins(0, (int)screenTopMargin, 0, (int)screenBottomMargin);
         webViewObject.SetVisibility(true);
         var url = HelpApi + "?" + parseParam(data as PageData);
