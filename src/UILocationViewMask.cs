@@ -15,6 +15,7 @@ public class UILocationViewMask : TTUIPage {
 	private Button btnClose;
 
 	private Slider videoProgressBar;
+	private bool settingVideoProgress = false;
 	private ToggleButtonImage toggleVideoPlay;
 	public string strTitle;
 	public string strContent;
@@ -83,9 +84,10 @@ public class UILocationViewMask : TTUIPage {
 
 		videoProgressBar =   TransformHelpers.FindNest (videoCtrl.transform, "SliderProgress").GetComponent<Slider>();
 		toggleVideoPlay = TransformHelpers.FindNest (videoCtrl.transform, "TogglePlay").GetComponent<ToggleButtonImage>();
-		// Dragging the slider seeks the video, and update writes progress back into the same
-		// slider, so each frame's write also triggers a seek.
+		// Dragging the slider seeks the video; update writes progress back into the same
+		// slider, and those writes are skipped here.
 		videoProgressBar.onValueChanged.AddListener(delegate(float p){
+			if( settingVideoProgress ){ return; }
 			video.OnSeek (p);
 		});
 		toggleVideoPlay.OnClick=delegate(bool on) {
@@ -108,7 +110,9 @@ public class UILocationViewMask : TTUIPage {
 	/// </summary>
 	private void update(){
 		if( videoProgressBar!=null && video!=null ){
+			settingVideoProgress = true;
 			videoProgressBar.value = video.Progress();
+			settingVideoProgress = false;
 		}
         // The animation progress is polled only while the control reports playing; Finish is
         // signalled from here once the player reports done.
