@@ -181,13 +181,20 @@ public class UISaveImage : TTUIPage
 
 
     /// <summary>
-    /// Show progress first, then start the download and attach the completion handler. Only the
-    /// Android save path is wired here.
+    /// Show progress first, then start the download and attach the completion handler. The iOS
+    /// or Android save path is chosen by the running platform.
     /// </summary>
     private void SaveImageMarker()
     {
         TTUIPage.ShowPage<UIProgress>();
         _DownloadWork = ImageService.Default.GetTextureFrom(ImageMarkerUrl);
-        saveToAndroid();
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            saveToIOS();
+        }
+        else
+        {
+            saveToAndroid();
+        }
     }
 }
