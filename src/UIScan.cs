@@ -56,8 +56,8 @@ public class UIScan : TTUIPage
 		if (names.Length > 0)
 		{
 			// Uses the current dropdown value, so after a reload it falls on whatever index was
-			// chosen before.
-			var name = DdMarkerNames.options[DdMarkerNames.value].text;
+			// chosen before, kept within the new list.
+			var name = DdMarkerNames.options[Mathf.Clamp(DdMarkerNames.value, 0, names.Length - 1)].text;
 			DdMarkerNames.captionText.text = name;
 			DdMarkerNames.RefreshShownValue();
 			Enable(name);
