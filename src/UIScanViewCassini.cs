@@ -82,7 +82,7 @@ public class UIScanViewCassini : UIScanViewBase
             mFinder.Placed = false;
             mFinder.OnSelectPosition -= placeEnvARCassini;
             mFinder.OnFoundStateChange -= handleFinderStateChange;
-            mFinder.StopFinder();
+            StartCoroutine(mFinder.StopFinder());
         }
     }
 
@@ -164,6 +164,10 @@ public class UIScanViewCassini : UIScanViewBase
     /// </summary>
     private void placeEnvARCassini(object sender, System.EventArgs e)
     {
+        if (mFinder == null)
+        {
+            return;
+        }
         if (mFinder.Placed)
         {
             mFinder.Placed = false;
