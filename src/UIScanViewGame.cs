@@ -9,6 +9,7 @@ public class UIScanViewGame : UIScanViewBase
 {
 
     private Dictionary<string, PlanetManager.Status> arStatus = new Dictionary<string, PlanetManager.Status>();
+    private bool gameExited = false;
 
     public UIScanViewGame() : base()
     {
@@ -26,9 +27,10 @@ public class UIScanViewGame : UIScanViewBase
         // CurrentPlanetStatus, which does not clear it.
         state.Galaxy = false;
         PlanetManager.Default.ChangeStatus(state);
-        // The game is initialised only once; later activations reuse the existing game.
-        if (ARGameManager.Default.state == GameState.Unknown)
+        // The game is initialised on first activation and again after it has been exited.
+        if (ARGameManager.Default.state == GameState.Unknown || gameExited)
         {
+            gameExited = false;
             ARGameManager.Default.InitGame();
         }
     }
@@ -97,8 +99,9 @@ public class UIScanViewGame : UIScanViewBase
 
     protected override void onWillHide()
     {
-        // Exiting the game does not reset the state that onActive checks.
+        // Exiting the game marks it so that the next onActive initialises a new one.
         ARGameManager.Default.ExitGame();
+        gameExited = true;
         TTUIPage.ClosePage<UIScanModelMask>();
         TTUIPage.ClosePage<UIGameView>();
 
