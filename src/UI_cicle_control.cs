@@ -521,6 +521,15 @@ public class UI_cicle_control : MonoBehaviour {
                 Destroy(UI_circle_ele_line_GameObjectsManager[i]);
             }
         }
+        UI_circle_ele_count = 0;
+        UI_circle_motion_create_isOn = false;
+        UI_circle_motion_close_isOn = false;
+        UI_circle_motion_isCreate = false;
+        UI_circle_motion_playedTime = 0f;
+        UI_circle_TransferMotion_isOn = false;
+        UI_circle_TransferMotion_playedTime = 0f;
+        UI_circle_TransferMotion_playedTime_pre = 0f;
+        UI_circle_TransferMotion_finish = true;
     }
     #endregion
 
