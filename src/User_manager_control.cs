@@ -187,8 +187,8 @@ public class User_manager_control : MonoBehaviour {
 			};
 			userSigninGetToken (values);
 		}else{
-			// Without a saved file, sign-in uses fixed built-in credentials.
-			userSigninDo ("demo.user@mail.example", "YOUR_TEST_PASSWORD");
+			// Without a saved file, the user signs in through the UI.
+			currentUserAuthorized = false;
 		}
 	}
 
@@ -222,9 +222,8 @@ public class User_manager_control : MonoBehaviour {
 			if (e.Error != null) {
 				//get wrong reason error.rsponseStream
 				WebException webEx = e.Error as WebException;
-				// Sign-in failure is reported only when the error body says
-				// invalid_username_or_password; other errors leave the state unchanged, so the UI
-				// gets no result.
+				// Any error, including invalid_username_or_password in the error body, reports a
+				// sign-in failure to the UI.
 				if(webEx != null){
 					WebResponse webResponse = webEx.Response;
 					if(webResponse != null){
@@ -239,6 +238,7 @@ public class User_manager_control : MonoBehaviour {
 						}
 					}
 				}
+				currentGetTokenState = 2;
 				return;
 			}
 			//data saved!
