@@ -208,10 +208,16 @@ public class dimesionCode_marker_manager : MonoBehaviour
             {
            {"id",getScanID}
             });
-            mainWebClient.UploadValuesCompleted += (s, e) =>
+            UploadValuesCompletedEventHandler combineHandler = null;
+            combineHandler = (s, e) =>
             {
+                ((WebClient)s).UploadValuesCompleted -= combineHandler;
                 if (e.Error != null)
                 {
+                    runingCombine = true;
+                    combineSccessful = false;
+                    print("combine ID is error");
+                    return;
                 }
                 string retrunStrings = Encoding.UTF8.GetString(e.Result);
                 storeCombineUncombineResultJsonClass getResult = new storeCombineUncombineResultJsonClass();
@@ -232,6 +238,7 @@ public class dimesionCode_marker_manager : MonoBehaviour
                     print("combine ID is error");
                 }
             };
+            mainWebClient.UploadValuesCompleted += combineHandler;
         }
         if (combineMethod == "uncombine")
         {
@@ -239,10 +246,13 @@ public class dimesionCode_marker_manager : MonoBehaviour
             {
            {"id",getScanID}
             });
-            mainWebClient.UploadValuesCompleted += (s, e) =>
+            UploadValuesCompletedEventHandler uncombineHandler = null;
+            uncombineHandler = (s, e) =>
             {
+                ((WebClient)s).UploadValuesCompleted -= uncombineHandler;
                 if (e.Error != null)
                 {
+                    return;
                 }
                 string retrunStrings = Encoding.UTF8.GetString(e.Result);
                 storeCombineUncombineResultJsonClass getResult = new storeCombineUncombineResultJsonClass();
@@ -250,6 +260,7 @@ public class dimesionCode_marker_manager : MonoBehaviour
 
                 print("uncombineResult "+getResult.status);
             };
+            mainWebClient.UploadValuesCompleted += uncombineHandler;
         }
 
     }
