@@ -256,6 +256,7 @@ public class planetsManager_Moon : MonoBehaviour
         // sets it back to false.
         internetChecking_judge = true;
         GetTokenHeadValueComplete = false;
+        mainWebClient = new WebClient();
         mainWebClient.UploadValuesAsync(PostGetTokenStartURL, "POST", new System.Collections.Specialized.NameValueCollection()
         {
             {"grant_type","client_credentials" },
@@ -340,9 +341,9 @@ public class planetsManager_Moon : MonoBehaviour
     void GetPlanetInfo(Uri GetPlanetInfoUri, string GetTokenString, string languageValue)
     {
 
-        mainWebClient.Headers.Add("Authorization", "Bearer " + GetTokenString);
-        mainWebClient.Headers.Add("Accept-Language", languageValue);
-        mainWebClient.Headers.Add("mx-device-id", "e5w4r4r6r6r7efgert6");
+        mainWebClient.Headers.Set("Authorization", "Bearer " + GetTokenString);
+        mainWebClient.Headers.Set("Accept-Language", languageValue);
+        mainWebClient.Headers.Set("mx-device-id", "e5w4r4r6r6r7efgert6");
         mainWebClient.Encoding = System.Text.Encoding.UTF8;
         mainWebClient.DownloadStringAsync(GetPlanetInfoUri);
 
@@ -350,6 +351,7 @@ public class planetsManager_Moon : MonoBehaviour
             {
                 if (e.Error != null)
                 {
+                    internetChecking_judge = false;
                     return;
                 }
 
