@@ -154,7 +154,7 @@ public class scene_c_mainControl : MonoBehaviour {
         }
 
         // On mobile the toggle requires exactly three simultaneous touches.
-        if (platformJudge == "mobile" && Input.touchCount == 3) {
+        if (platformJudge == "mobile" && Input.touchCount == 3 && Input.GetTouch(2).phase == TouchPhase.Began) {
             user_MainMenuOnOff();
         }
 
