@@ -252,7 +252,12 @@ public class LunarNotebookManager : MonoBehaviour
     {
         var content = location.Attachments;
         var textContent = content.Find(i => i.UrlType == DordeZo.Model.LocationView.DetailType.Text);
-        // Requires a Text attachment; when none exists, textContent is null and this throws.
+        if (textContent == null)
+        {
+            maskUI.strTitle = location.Name;
+            maskUI.strContent = string.Empty;
+            return;
+        }
         if (string.IsNullOrEmpty(textContent.Title))
         {
             textContent.Title = location.Name;
