@@ -121,8 +121,6 @@ public class UIScanViewPlanet : UIScanViewBase
                 ItemLocationOptions,
                 ToolbarItemFactory.Take<ResetToolbarItem>().SetClickEvent((o)=>
                 {
-                    // mFinder is assigned only in onActive when "AnchorFinder" exists, so this
-                    // button relies on that object being in the scene.
                     placeEnvARPlanet(mFinder, EventArgs.Empty);
                 }),
             };
@@ -570,6 +568,10 @@ public class UIScanViewPlanet : UIScanViewBase
     {
         // Acts as a toggle: a placed planet is released and searching restarts; otherwise the
         // planet is placed only when an anchor is found, and nothing happens if none is.
+        if (mFinder == null)
+        {
+            return;
+        }
         if (mFinder.Placed)
         {
             mFinder.Placed = false;
