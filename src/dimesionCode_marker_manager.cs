@@ -104,8 +104,7 @@ public class dimesionCode_marker_manager : MonoBehaviour
                 print("check net");
                 return;
             }
-            UserPlanetInfoJsonClass UserPlanetInfoJsonClassInstance = new UserPlanetInfoJsonClass();
-            UserPlanetInfoJsonClassInstance = UserPlanetInfoJsonClass.UserPlanetInfoJson(retrunStrings);
+            UserPlanetInfoJsonClass UserPlanetInfoJsonClassInstance = UserPlanetInfoJsonClass.UserPlanetInfoJson(retrunStrings);
             if(UserPlanetInfoJsonClassInstance.items.Length==0)
             {
                 sendTransformValueToTrackDoForARScript = false;
@@ -220,8 +219,7 @@ public class dimesionCode_marker_manager : MonoBehaviour
                     return;
                 }
                 string retrunStrings = Encoding.UTF8.GetString(e.Result);
-                storeCombineUncombineResultJsonClass getResult = new storeCombineUncombineResultJsonClass();
-                getResult = storeCombineUncombineResultJsonClass.getResultJson(retrunStrings);
+                storeCombineUncombineResultJsonClass getResult = storeCombineUncombineResultJsonClass.getResultJson(retrunStrings);
 
                 if (getResult.status == "200")
                 {
@@ -255,8 +253,7 @@ public class dimesionCode_marker_manager : MonoBehaviour
                     return;
                 }
                 string retrunStrings = Encoding.UTF8.GetString(e.Result);
-                storeCombineUncombineResultJsonClass getResult = new storeCombineUncombineResultJsonClass();
-                getResult = storeCombineUncombineResultJsonClass.getResultJson(retrunStrings);
+                storeCombineUncombineResultJsonClass getResult = storeCombineUncombineResultJsonClass.getResultJson(retrunStrings);
 
                 print("uncombineResult "+getResult.status);
             };

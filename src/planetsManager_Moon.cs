@@ -277,10 +277,9 @@ public class planetsManager_Moon : MonoBehaviour
 
 
             var response = System.Text.Encoding.UTF8.GetString(e.Result);
-            getTokenJsonClass temp_UploadValubject_Store = new getTokenJsonClass();
-            temp_UploadValubject_Store = getTokenJsonClass.getTokenJson(response);
+            getTokenJsonClass tokenResult = getTokenJsonClass.getTokenJson(response);
 
-            getTokenHeadValue = temp_UploadValubject_Store.access_token;
+            getTokenHeadValue = tokenResult.access_token;
             // The planet info request needs the token, so it is chained from the token callback.
             GetPlanetInfo(getPlanetInfo, getTokenHeadValue, currentLanguageChooseValue);
 
