@@ -847,18 +847,18 @@
         float a = a0[planet] + da[planet] * d;
         float e = e0[planet] + de[planet] * d;
         float M = M0[planet] + dM[planet] * d;
-        // Used as the eccentric anomaly E in degrees, from a single step with no iteration. With e
-        // = 0 it equals M, so circular orbits are exact.
-        float tempOfMagic = M + e * Mathf.Rad2Deg * sind( M ) * ( 1f + e * cosd( M ) );
+        // The eccentric anomaly E in degrees, from a single step with no iteration. With e = 0 it
+        // equals M, so circular orbits are exact.
+        float eccentricAnomaly = M + e * Mathf.Rad2Deg * sind( M ) * ( 1f + e * cosd( M ) );
         // Position in the orbital plane with the focus at the origin: x points toward periapsis,
         // and y is scaled by sqrt(1 - e*e).
-        float xMagic = a * ( cosd( tempOfMagic ) - e );
-        float yMagic = a * ( Mathf.Sqrt( 1 - e * e ) * sind( tempOfMagic ) );
+        float xOrbit = a * ( cosd( eccentricAnomaly ) - e );
+        float yOrbit = a * ( Mathf.Sqrt( 1 - e * e ) * sind( eccentricAnomaly ) );
 
         // true anomaly (angle) v, and distance r
-        float v = atan2d( yMagic, xMagic );
+        float v = atan2d( yOrbit, xOrbit );
         // Distance in a0 units; with e = 0 it equals a.
-        float r = Mathf.Sqrt( xMagic * xMagic + yMagic * yMagic );
+        float r = Mathf.Sqrt( xOrbit * xOrbit + yOrbit * yOrbit );
 
         // Turns by v + w within the orbit, tilts by i, then turns by the node N.
         float dX = r * ( cosd( N ) * cosd( v + w ) - sind( N ) * sind( v + w ) * cosd( i ) );
