@@ -88,13 +88,13 @@ public class TouchDropList : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        List<TouchDropListItem> hoge = new List<TouchDropListItem>();
+        List<TouchDropListItem> ordered = new List<TouchDropListItem>();
         for (int i = 0; i < Items.Length; i++)
         {
             TouchDropListItem find = options.Find(o => o.CellType == Items[i]);
-            hoge.Add(find);
+            ordered.Add(find);
         }
-        options = hoge;
+        options = ordered;
 
         relist();
     }
