@@ -255,7 +255,7 @@ namespace DordeZo.Services
                             {
                                 LocationId = i.Id,
                                 AttachmentId = a.Id,
-                                TagUrl = a.Url + "_" + AssetBundleService.PlatformName + "_" + 20180629
+                                TagUrl = a.Url + "_" + AssetBundleService.PlatformName + "_" + AssetsLoadManager2.ResourceEngineVersion
                             });
                             AttachmentAssetState = ServiceState.Waiting;
                         }
