@@ -185,7 +185,6 @@ public class planetsManager_Moon : MonoBehaviour
         // Example: moon localScale.x of 6 gives 6 / 6 * 142.5 = 142.5.
         mainSceneScaleValue = planets_MoonObj_Get_localscaleX / 6f * 142.5f;
 
-        mainWebClient = new WebClient();
         PostGetTokenStart(getTokenStartUri);
 
         scene_e_preview_pointInfo_bg_image_Get.SetActive(false);
